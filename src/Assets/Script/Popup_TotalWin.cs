@@ -28,6 +28,7 @@ private string totalwin = string.Empty;
 	// Use this for initialization
 	
 	void Awake(){
+		GamePlayDatas.machineID = GlobalVariable.c_gv.iSlotNum;
 		if(GamePlayDatas.machineID == 1){
 			gamePlay_SlotManager_1 = GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_1>();
 		}else if(GamePlayDatas.machineID == 2){
@@ -158,6 +159,10 @@ private string totalwin = string.Empty;
 				gamePlay_SlotManager_4.isJackPot = false;
 				gamePlay_SlotManager_4.SpinAllEnd();
 			}
+		}else if(GamePlayDatas.machineID == 5){
+			gamePlay_SlotManager_5.SetNormalMode();
+		}else if(GamePlayDatas.machineID == 6){
+			gamePlay_SlotManager_6.SetNormalMode();
 		}
 	}
 }

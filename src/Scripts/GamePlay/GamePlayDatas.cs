@@ -36,6 +36,7 @@ public class GamePlayDatas {
 		public static WININFO xml_WinInfo;
 
 		public static int betPrice;
+		public static int version = 103;
 		public static TASTYPOP GAMEINFOs;
 
 		public static bool isDropMode;

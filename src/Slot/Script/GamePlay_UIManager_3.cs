@@ -74,7 +74,7 @@ public class GamePlay_UIManager_3 : MonoBehaviour {
 	
 	public void MoveToLobby()
 	{
-		GameObject.Find("SceneManager").GetComponent<DorteRia.Global.ACSceneManager>().MoveToScene("LobbyScene",2);
+		GameObject.Find("SceneManager").GetComponent<ACSceneManager>().MoveToScene("LobbyScene",2);
 		
 
 	}

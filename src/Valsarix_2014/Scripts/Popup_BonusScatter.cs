@@ -26,6 +26,7 @@ public class Popup_BonusScatter : MonoBehaviour
 
 	void Awake()
 	{
+		GamePlayDatas.machineID = DorteRia.Global.GlobalVariable.c_gv.iSlotNum;
 		if (GamePlayDatas.machineID == 1) {
 			gamePlay_SlotManager_1 = GameObject.Find ("Reel_Set").GetComponent<GamePlay_SlotManager_1> ();
 		} else if (GamePlayDatas.machineID == 2) {
@@ -164,6 +165,10 @@ public class Popup_BonusScatter : MonoBehaviour
 			} else if (PopupMode == 2) {
 				gamePlay_SlotManager_4.SetScatterMode ();
 			}
+		} else if (GamePlayDatas.machineID == 5) {
+			if (PopupMode == 1) gamePlay_SlotManager_5.SetBonusMode (); else gamePlay_SlotManager_5.SetScatterMode ();
+		} else if (GamePlayDatas.machineID == 6) {
+			if (PopupMode == 1) gamePlay_SlotManager_6.SetBonusMode (); else gamePlay_SlotManager_6.SetScatterMode ();
 		}
 	}
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using DorteRia.Global.GlobalVariable;
+using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 using DorteRia.Networks;
 
 public class GamePlay_UIManager_4 : MonoBehaviour

@@ -49,7 +49,7 @@ public class WebClient : MonoBehaviour
 	}
 
 	//This method access to server.
-	public void Request (string _apiURL, Dictionary<string, string> _postData, ResponseDelegate _callResponseDelegate, string _progressGameObjectName, string _progressMethodName)
+	public void Request (string _apiURL, Dictionary<string, string> _postData, ResponseDelegate _callResponseDelegate, string _progressGameObjectName = null, string _progressMethodName = null)
 	{
 		Data_Network dataNetwork = new Data_Network ();
 		dataNetwork.ApiURL = _apiURL;

@@ -37,6 +37,7 @@ public class Popup_LevelUp : MonoBehaviour
 	
 	void Awake()
 	{
+		GamePlayDatas.machineID = GlobalVariable.c_gv.iSlotNum;
 		if( GamePlayDatas.machineID == 1)
 		{
 			// 1번 슬롯머신인경우
@@ -271,6 +272,8 @@ public class Popup_LevelUp : MonoBehaviour
 				}
 			}
 		}
+		else if( GamePlayDatas.machineID == 5) gamePlay_SlotManager_5.LevelUpPopupEnd();
+		else if( GamePlayDatas.machineID == 6) gamePlay_SlotManager_6.LevelUpPopupEnd();
 		
 	}
 }

@@ -1,0 +1,7 @@
+using System.Xml.Serialization;
+
+// The game-info answer of the older TASTYPOP client (GamePlayDatas.GAMEINFOs); nothing reads it.
+[XmlRoot("TASTYPOP")]
+public class TASTYPOP
+{
+}

@@ -1,0 +1,91 @@
+// Stands in for the Unity player, the host of the game's scripts: it starts the game-server stand-in, builds the boot
+// scene, runs the frames, and takes typed commands that do what a person's touches would:
+//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
+//   wait SECONDS                let that much game time pass
+//   show                        the text on screen (active text meshes by object name), open popups, active buttons
+//   quit
+// Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string root = Scenes.Root;
+		string data = args.Length > 0 ? Path.GetFullPath(args[0]) : Path.Combine(root, "stubs", "GameServer", "data");
+		GameServer server = GameServer.Start(data);
+		server.Log = Console.WriteLine;
+		StaticSet.SERVER_URL = server.Url;
+		EngineHost.ResourcesRoot = Path.Combine(root, "src", "Assets", "Resources");
+		EngineHost.Log = text => Console.WriteLine("log: " + text);
+		EngineHost.SceneLoaded = name => Console.WriteLine("scene: " + name);
+		Console.WriteLine("server: " + server.Url + " on " + data);
+
+		Scenes.RegisterAll();
+		Console.WriteLine("scene: (boot)");
+		Scenes.BuildBoot();
+		EngineHost.RunUntilIdle();
+
+		string line;
+		while ((line = Console.ReadLine()) != null) {
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			try {
+				if (words[0] == "quit") break;
+				else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+				else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
+				else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
+				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | quit");
+				EngineHost.RunUntilIdle();
+			} catch (Exception e) {
+				Console.WriteLine("error: " + e);
+			}
+		}
+		server.Stop();
+		return 0;
+	}
+
+	// The object a command names: the active one GameObject.Find gives, else any live one of that name (an inactive
+	// popup, or a copy made by Instantiate, "NAME(Clone)").
+	public static GameObject FindObject(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go != null) return go;
+		go = EngineHost.AllObjects.FirstOrDefault(o => o.name == name) ?? EngineHost.AllObjects.FirstOrDefault(o => o.name == name + "(Clone)");
+		if (go != null) Console.WriteLine("(" + go.name + (go.activeInHierarchy ? "" : ", inactive") + ")");
+		return go;
+	}
+
+	public static void Click(string objectName, string method, string arg)
+	{
+		GameObject go = FindObject(objectName);
+		if (go == null) { Console.WriteLine("no object " + objectName); return; }
+		int number;
+		if (arg == null) go.SendMessage(method);
+		else if (int.TryParse(arg, out number)) go.SendMessage(method, number);
+		else go.SendMessage(method, arg);
+	}
+
+	// What the screen shows: "name: text" for each active text mesh with text, the open popups, the active buttons.
+	public static List<string> Show()
+	{
+		List<string> lines = new List<string>();
+		List<GameObject> shown = EngineHost.AllObjects.Where(o => o.activeInHierarchy).ToList();
+		foreach (GameObject go in shown) {
+			tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
+			if (mesh != null && !string.IsNullOrEmpty(mesh.text)) lines.Add(go.name + ": " + mesh.text);
+		}
+		foreach (GameObject go in shown)
+			if (go.transform.parent == null && go.name.StartsWith("Popup")) lines.Add("popup: " + go.name);
+		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
+		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
+		return lines;
+	}
+}
