@@ -12,6 +12,8 @@ namespace DorteRia.Define
 		public static string MESSAGE { get { return StaticSet.SERVER_URL + "m_message.php"; } }
 		public static string BUY_CHIP { get { return StaticSet.SERVER_URL + "m_buy_chip.php"; } }
 		public static string BUY_CHIP_NF { get { return StaticSet.SERVER_URL + "m_buy_chip_nf.php"; } }
+		public static string INGAME_INFO { get { return StaticSet.SERVER_URL + "m_ingame_info.php"; } }
+		public static string INGAME_INFO_NF { get { return StaticSet.SERVER_URL + "m_ingame_info_nf.php"; } }
 		public static string INVITE { get { return StaticSet.SERVER_URL + "m_invite.php"; } }
 	}
 }

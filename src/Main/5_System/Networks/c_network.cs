@@ -153,6 +153,10 @@ namespace DorteRia.Networks
 					bar.SendMessage("Response_CollectChip");
 				}
 			}
+			else if (type == 25) // INGAME_INFO: the slot chosen in the lobby
+			{
+				GameObject.Find("SLOT_list").SendMessage("Response_IngameInfo");
+			}
 			else if (type == 18) // MESSAGE
 			{
 				GameObject center = GameObject.Find("Popup_MessageCenter");
