@@ -3,6 +3,7 @@
 //   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
 //   wait SECONDS                let that much game time pass
 //   show                        the text on screen (active text meshes by object name), open popups, active buttons
+//   attach OBJECT COMPONENT, call NAME.METHOD [ARG...]   scripts no scene holds (see HostCommands.cs)
 //   quit
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
@@ -25,6 +26,8 @@ public static class Program
 		EngineHost.Log = text => Console.WriteLine("log: " + text);
 		EngineHost.SceneLoaded = name => Console.WriteLine("scene: " + name);
 		Console.WriteLine("server: " + server.Url + " on " + data);
+		AssetHost assets = AssetHost.Start(Path.Combine(root, "stubs", "Player", "assets"));
+		Console.WriteLine("assets: " + AssetHost.Address + " -> " + assets.Url);
 
 		Scenes.RegisterAll();
 		Console.WriteLine("scene: (boot)");
@@ -42,13 +45,16 @@ public static class Program
 				else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
 				else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
 				else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
-				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | quit");
+				else if (words[0] == "attach" && words.Length == 3) HostCommands.Attach(words[1], words[2]);
+				else if (words[0] == "call" && words.Length >= 2) HostCommands.Call(line.Substring(5));
+				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | attach OBJECT COMPONENT | call NAME.METHOD [ARG...] | quit");
 				EngineHost.RunUntilIdle();
 			} catch (Exception e) {
 				Console.WriteLine("error: " + e);
 			}
 		}
 		server.Stop();
+		assets.Stop();
 		return 0;
 	}
 
