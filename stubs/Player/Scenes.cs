@@ -16,6 +16,7 @@ public class Scenes
 		EngineHost.RegisterScene("MainScene", MainScene.Build);
 		EngineHost.RegisterScene("LobbyScene", LobbyScene.Build);
 		EngineHost.RegisterScene("TestScene2", TestScene2.Build);
+		SymbolAnimations.Register();
 	}
 
 	// The first scene (build index 0): it has no name the code loads.
