@@ -3,7 +3,7 @@
 //   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
 //   wait SECONDS                let that much game time pass
 //   show                        the text on screen (active text meshes by object name), open popups, active buttons
-//   quit
+//   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
 using System.Collections.Generic;
@@ -44,6 +44,7 @@ public static class Program
 				else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
 				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | quit");
 				EngineHost.RunUntilIdle();
+				if (Application.quitRequested) { Console.WriteLine("(the game quit)"); break; }
 			} catch (Exception e) {
 				Console.WriteLine("error: " + e);
 			}
@@ -73,7 +74,8 @@ public static class Program
 		else go.SendMessage(method, arg);
 	}
 
-	// What the screen shows: "name: text" for each active text mesh with text, the open popups, the active buttons.
+	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active
+	// parts), the active buttons.
 	public static List<string> Show()
 	{
 		List<string> lines = new List<string>();
@@ -82,8 +84,12 @@ public static class Program
 			tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
 			if (mesh != null && !string.IsNullOrEmpty(mesh.text)) lines.Add(go.name + ": " + mesh.text);
 		}
-		foreach (GameObject go in shown)
-			if (go.transform.parent == null && go.name.StartsWith("Popup")) lines.Add("popup: " + go.name);
+		foreach (GameObject go in shown) {
+			if (go.transform.parent != null || !go.name.StartsWith("Popup")) continue;
+			List<string> parts = new List<string>();
+			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) parts.Add(child.name);
+			lines.Add("popup: " + go.name + (parts.Count > 0 ? " (" + string.Join(" ", parts) + ")" : ""));
+		}
 		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
 		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
 		return lines;

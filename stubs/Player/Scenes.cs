@@ -10,11 +10,12 @@ using UnityEngine;
 
 public class Scenes
 {
-	// The scenes the code loads by name (Application.LoadLevel), each with its builder.
+	// The scenes the code loads by name (Application.LoadLevel), each with its builder, and the prefabs they load.
 	public static void RegisterAll()
 	{
 		EngineHost.RegisterScene("MainScene", MainScene.Build);
 		EngineHost.RegisterScene("LobbyScene", LobbyScene.Build);
+		LobbyScene.RegisterPrefabs();
 	}
 
 	// The first scene (build index 0): it has no name the code loads.
