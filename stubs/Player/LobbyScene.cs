@@ -50,6 +50,7 @@ public static class LobbyScene
 
 	public static void RegisterPrefabs()
 	{
+		LobbyPopups.RegisterPrefabs();
 		EngineHost.Prefabs["Prefabs/friend_slot"] = FriendSlot;
 		EngineHost.Prefabs["Prefabs/frame_invite"] = FrameInvite;
 		EngineHost.Prefabs["Prefabs/frame_message"] = FrameMessage;

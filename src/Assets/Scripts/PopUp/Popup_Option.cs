@@ -45,6 +45,8 @@ public class Popup_Option : MonoBehaviour {
 
 	public void SettingInit()
 	{
+		isMusicSound = SoundList.isMusicSound;
+		isEffectSound = SoundList.isEffectSound;
 		if(SoundList.isMusicSound)
 		{
 			Music_On.SetActive (true);
