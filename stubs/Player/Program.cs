@@ -75,7 +75,7 @@ public static class Program
 	}
 
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active
-	// parts), the active buttons.
+	// parts), the loading overlay when it is on, the active buttons.
 	public static List<string> Show()
 	{
 		List<string> lines = new List<string>();
@@ -90,6 +90,7 @@ public static class Program
 			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) parts.Add(child.name);
 			lines.Add("popup: " + go.name + (parts.Count > 0 ? " (" + string.Join(" ", parts) + ")" : ""));
 		}
+		if (shown.Any(o => o.name == "UI_Loading")) lines.Add("loading: on");
 		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
 		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
 		return lines;
