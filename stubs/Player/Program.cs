@@ -90,6 +90,11 @@ public static class Program
 			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) parts.Add(child.name);
 			lines.Add("popup: " + go.name + (parts.Count > 0 ? " (" + string.Join(" ", parts) + ")" : ""));
 		}
+		foreach (GameObject go in shown) {
+			tk2dUIScrollableArea area = go.GetComponent<tk2dUIScrollableArea>();
+			if (area != null && area.contentContainer != null && area.contentContainer.transform.position.x != 0)
+				lines.Add("scrolled: " + area.contentContainer.name + " x " + area.contentContainer.transform.position.x);
+		}
 		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
 		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
 		return lines;

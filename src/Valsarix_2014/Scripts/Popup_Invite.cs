@@ -116,6 +116,7 @@ public class Popup_Invite : MonoBehaviour {
 		}
 
 		if (isAllCheck) {
+			isSelectAll = true;
 			check_btn.SetActive (true);
 		} else {
 			check_btn.SetActive (false);
