@@ -1,8 +1,10 @@
 // Stands in for the Unity player, the host of the game's scripts: it starts the game-server stand-in, builds the boot
 // scene, runs the frames, and takes typed commands that do what a person's touches would:
-//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
+//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one;
+//                               OBJECT may end a path as GameObject.Find takes it: invitecontent/1 is the row "1" of that list)
 //   wait SECONDS                let that much game time pass
-//   show                        the text on screen (active text meshes by object name), open popups, active buttons
+//   show                        the text on screen (active text meshes by object name), open popups, active buttons,
+//                               the offset of a scrolled list
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
