@@ -1,8 +1,10 @@
 // Stands in for the Unity player, the host of the game's scripts: it starts the game-server stand-in, builds the boot
 // scene, runs the frames, and takes typed commands that do what a person's touches would:
-//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
+//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one;
+//                               OBJECT may end a path as GameObject.Find takes it: invitecontent/1 is the row "1" of that list)
 //   wait SECONDS                let that much game time pass
-//   show                        the text on screen (active text meshes by object name), open popups, active buttons
+//   show                        the text on screen (active text meshes by object name), open popups, active buttons,
+//                               the offset of a scrolled list
 //   attach OBJECT COMPONENT, call NAME.METHOD [ARG...]   scripts no scene holds (see HostCommands.cs)
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
@@ -81,7 +83,7 @@ public static class Program
 	}
 
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active
-	// parts), the active buttons.
+	// parts), the loading overlay when it is on, the active buttons.
 	public static List<string> Show()
 	{
 		List<string> lines = new List<string>();
@@ -95,6 +97,12 @@ public static class Program
 			List<string> parts = new List<string>();
 			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) parts.Add(child.name);
 			lines.Add("popup: " + go.name + (parts.Count > 0 ? " (" + string.Join(" ", parts) + ")" : ""));
+		}
+		if (shown.Any(o => o.name == "UI_Loading")) lines.Add("loading: on");
+		foreach (GameObject go in shown) {
+			tk2dUIScrollableArea area = go.GetComponent<tk2dUIScrollableArea>();
+			if (area != null && area.contentContainer != null && area.contentContainer.transform.position.x != 0)
+				lines.Add("scrolled: " + area.contentContainer.name + " x " + area.contentContainer.transform.position.x);
 		}
 		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
 		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
