@@ -128,4 +128,25 @@ public class PublicTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void AnimationEvent_LeverOfTheLuckyBonus_EndsItsPlayback_WhenTheHostDeliversIt()
+	{
+		GameServer server = Boot();
+		try {
+			GameObject.Find("MAIN_UI").SendMessage("Click_FacebookStart");
+			EngineHost.RunUntilIdle();
+			Program.Click("BOTTOM", "touchBtnLuckyBonus", null);
+			EngineHost.RunUntilIdle();
+			Program.Click("Popup_LuckyBonus", "StartReelSpin", null);
+			EngineHost.RunUntilIdle();
+			Animator lever = GameObject.Find("Popup_LuckyBonus").GetComponent<Lucky_Bonus>().luckyBonus_Handle.handleAnim;
+			Assert.True(lever.enabled && lever.isPlaying);
+
+			Program.Click("handle", "SetAnimState", null);
+			Assert.False(lever.isPlaying);
+		} finally {
+			server.Stop();
+		}
+	}
 }
