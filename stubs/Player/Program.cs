@@ -3,12 +3,8 @@
 //   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
 //   wait SECONDS                let that much game time pass
 //   show                        the text on screen (active text meshes by object name), open popups, active buttons
-<<<<<<< HEAD
 //   contact OBJECT OTHER        what the physics engine delivers when OTHER's collider meets OBJECT's trigger
-//   quit
-=======
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
->>>>>>> main
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
 using System.Collections.Generic;
@@ -80,7 +76,6 @@ public static class Program
 		else go.SendMessage(method, arg);
 	}
 
-<<<<<<< HEAD
 	// A trigger contact (no physics here): OnTriggerEnter(OTHER's collider) on OBJECT's scripts, as the host sends it.
 	public static void Contact(string objectName, string otherName)
 	{
@@ -90,11 +85,8 @@ public static class Program
 		go.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
 	}
 
-	// What the screen shows: "name: text" for each active text mesh with text, the open popups, the active buttons.
-=======
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active
 	// parts), the active buttons.
->>>>>>> main
 	public static List<string> Show()
 	{
 		List<string> lines = new List<string>();
