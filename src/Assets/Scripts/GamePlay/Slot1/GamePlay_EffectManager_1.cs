@@ -780,7 +780,8 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		
 		if(gamePlay_SlotManager_1.isAutoSpin 
 			|| gamePlay_SlotManager_1.SlotMode == GamePlayDatas.STATE_BONUS 
-			|| gamePlay_SlotManager_1.SlotMode == GamePlayDatas.STATE_SCATTER)
+			|| gamePlay_SlotManager_1.SlotMode == GamePlayDatas.STATE_SCATTER
+			|| gamePlay_SlotManager_1.isBonus || gamePlay_SlotManager_1.isScatter)
 			gamePlay_SlotManager_1.SpinAllEnd();
 		else if(gamePlay_SlotManager_1.isStopingAutoSpin) {
 			gamePlay_SlotManager_1.isStopingAutoSpin = false;

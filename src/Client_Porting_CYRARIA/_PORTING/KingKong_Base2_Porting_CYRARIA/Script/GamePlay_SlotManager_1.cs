@@ -613,7 +613,7 @@ public class GamePlay_SlotManager_1 : MonoBehaviour
                 }
                 else if (this.SlotMode == GamePlayDatas.STATE_BONUS)
                 {
-                    if (!isBonus && !isScatter)
+                    if (!isBonus)
                     {
                         if (bonus_spin_Count > 0)
                         {
@@ -881,9 +881,9 @@ public class GamePlay_SlotManager_1 : MonoBehaviour
 		if(!isJackPot && _levelup == true && SlotMode == GamePlayDatas.STATE_NORMAL)
 		{
 			popup_LevelUp.SetLevelUpText(GamePlayDatas.SlotLevel.ToString(),
-										 DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel]["reward_spin"],
-										 DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel]["reward_chip"],
-										 DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel]["bet"]);
+										 DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel - 1]["reward_spin"],
+										 DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel - 1]["reward_chip"],
+										 DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel - 1]["bet"]);
 			popup_LevelUp.StartPopUpAnimation();
 			
 			_levelup = false;
