@@ -13,7 +13,7 @@ public class Slot1Tests
 {
 	static string Data(string folder) { return Path.Combine(Scenes.Root, "tests", "data", folder); }
 
-	static GameServer Enter(string slotCase)
+	static GameServer Enter(string slotCase, string start = "slot1")
 	{
 		EngineHost.Reset();
 		EngineHost.Log = text => { };
@@ -23,7 +23,7 @@ public class Slot1Tests
 		c_gv.myInfo = null;
 		c_gv.bParsingEnd = false;
 		StaticSet.CurrentSceneName = string.Empty;
-		GameServer server = GameServer.Start(Data("slot1"));
+		GameServer server = GameServer.Start(Data(start));
 		server.Log = text => { };
 		StaticSet.SERVER_URL = server.Url;
 		Scenes.RegisterAll();
@@ -130,6 +130,21 @@ public class Slot1Tests
 			RunUntil(() => GameObject.Find("Bigwin") == null);
 			Assert.Equal("40,000", Slot.gamePlay_EffectManager_1.total_amount.text);
 			Assert.Equal(new[] { "SPIN", "SPIN" }, Commands(server));
+		} finally {
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void S1_3_NotEnoughChips_OpensPopupNeedChips_AndSpinsNothing()
+	{
+		GameServer server = Enter("needchips", Path.Combine("slot1", "needchips"));
+		try {
+			Click("Reel_Set", "StartSlotSpin");
+			Assert.NotNull(GameObject.Find("Popup_NeedChips(Clone)"));
+			Assert.Empty(Commands(server));
+			Assert.Equal("2,000", Text("num_chips_13chars"));
+			Assert.NotNull(GameObject.Find("btn_spin"));
 		} finally {
 			server.Stop();
 		}
