@@ -70,7 +70,8 @@ namespace UnityEngine
 				foreach (Coroutine c in Engine.coroutines)
 				{
 					if (c.waitWww != null) return true;
-					if (c.resumeTime >= 0 && c.resumeTime - Time.time <= 3f) return true;
+					// a timed wait is pending, unless its coroutine has run for 10 s (a loop that never ends, as a read-out ticker)
+					if (c.resumeTime >= 0 && c.resumeTime - Time.time <= 3f && Time.time - c.startTime < 10f) return true;
 				}
 				return false;
 			}

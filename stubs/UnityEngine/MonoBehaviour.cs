@@ -24,6 +24,7 @@ namespace UnityEngine
 		internal bool done, stopped;
 		internal int resumeFrame;       // the earliest frame it runs again (never the frame it yielded in)
 		internal float resumeTime = -1; // WaitForSeconds: the time it runs again
+		internal float startTime = Time.time;
 		internal WWW waitWww;
 		internal Coroutine waitCo;
 		internal readonly List<Coroutine> waiters = new List<Coroutine>();
