@@ -26,7 +26,20 @@ public static class Slot2Scene
 		// The bet and line buttons send betPlus/betMinus/betMax/linePlus/lineMinus/MoveToLobby to this object.
 		scene.Make("GamePlay_UIManager", null, typeof(GamePlay_UIManager_2));
 		GameObject effects = scene.Make("GamePlay_EffectManager", null, typeof(GamePlay_EffectManager_2));
-		scene.MakeHidden("BigWin_Set", effects);
+		GamePlay_EffectManager_2 effect = effects.GetComponent<GamePlay_EffectManager_2>();
+		effect.BigWin_Set = scene.MakeHidden("BigWin_Set", effects);
+		effect.total_amount = scene.Make("total_amount", effect.BigWin_Set, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		effect.WinBlack_BG = scene.Make("WinBlack_BG", effect.BigWin_Set);
+		effect.Bigwin = scene.MakeHidden("Bigwin", effect.BigWin_Set);
+		effect.Superwin = scene.MakeHidden("Superwin", effect.BigWin_Set);
+		effect.Megawin = scene.MakeHidden("Megawin", effect.BigWin_Set);
+		effect.Ultrawin = scene.MakeHidden("Ultrawin", effect.BigWin_Set);
+		effect.Crazywin = scene.MakeHidden("Crazywin", effect.BigWin_Set);
+		effect.Bigwin_Particle = scene.MakeHidden("Bigwin_Particle", effect.BigWin_Set);
+		effect.Superwin_Particle = scene.MakeHidden("Superwin_Particle", effect.BigWin_Set);
+		effect.Megawin_Particle = scene.MakeHidden("Megawin_Particle", effect.BigWin_Set);
+		effect.Ultrawin_Particle = scene.MakeHidden("Ultrawin_Particle", effect.BigWin_Set);
+		effect.Crazywin_Particle = scene.MakeHidden("Crazywin_Particle", effect.BigWin_Set);
 
 		// The spin, stop and auto buttons send StartSlotSpin/StopSlotSpin/SwitchAutoSpin/destroySwitchAutoSpin/StopAutoSpin to Reel_Set.
 		GameObject reelSet = scene.Make("Reel_Set", null, typeof(GamePlay_SlotManager_2), typeof(SpawnPool));
@@ -90,7 +103,7 @@ public static class Slot2Scene
 		JackPotNotSpin jackpotPopup = jackpot.GetComponent<JackPotNotSpin>();
 		jackpotPopup.JackPot = scene.MakeHidden("JackPot", jackpot).transform;
 		jackpotPopup.JackPot.localPosition = new Vector3(0f, -800f, -20f);
-		jackpotPopup.total_amount = scene.Make("total_amount", jackpotPopup.JackPot.gameObject, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		jackpotPopup.total_amount = scene.Make("jackpot_amount", jackpotPopup.JackPot.gameObject, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
 		jackpotPopup.particle_effect = scene.MakeHidden("particle_effect", jackpot);
 		foreach (GameObject popup in new[] { bonusScatter, levelUp, totalWin, jackpot })
 			popup.transform.position = new Vector3(0f, -1500f, -20f);

@@ -772,7 +772,7 @@ public class GamePlay_EffectManager_2 : MonoBehaviour
         win_line_gameObj = null;
         win = null;
         gamePlay_SlotManager_2.isWin = false;
-        if (gamePlay_SlotManager_2.isAutoSpin == true || gamePlay_SlotManager_2.SlotMode == GamePlayDatas.STATE_BONUS || gamePlay_SlotManager_2.SlotMode == GamePlayDatas.STATE_SCATTER || gamePlay_SlotManager_2.isStunWild)
+        if (gamePlay_SlotManager_2.isAutoSpin == true || gamePlay_SlotManager_2.SlotMode == GamePlayDatas.STATE_BONUS || gamePlay_SlotManager_2.SlotMode == GamePlayDatas.STATE_SCATTER || gamePlay_SlotManager_2.isStunWild || gamePlay_SlotManager_2.isBonus || gamePlay_SlotManager_2.isScatter)
         {
             gamePlay_SlotManager_2.SpinAllEnd();
         }
