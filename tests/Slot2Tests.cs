@@ -130,7 +130,7 @@ public class Slot2Tests : IDisposable
 	}
 
 	[Fact]
-	public void S2_3_Spin_TakesTheChips_StopsOnTheAnswer_ShowsTheWinLines_ThenTooFewChipsOpenPopupNeedChips()
+	public void S2_3_Spin_TakesTheChips_StopsOnTheAnswer_ShowsABigWinAndItsLines_ThenTooFewChipsOpenPopupNeedChips()
 	{
 		Enter("spin");
 
@@ -145,10 +145,12 @@ public class Slot2Tests : IDisposable
 		Assert.Equal("21 21 21 24 25", Row(0));
 		Assert.Equal("20 20 20 27 28", Row(1));
 		Assert.Equal("22 23 24 25 26", Row(2));
-		Assert.Equal("4,500", Text("winText"));
+		Assert.Equal("75,000", Text("winText"));
 		Assert.Equal("5,500", Text("num_chips_13chars"));
 
-		Until(() => Text("total_amount") == "4,500", 10f);
+		EngineHost.RunFor(1f);
+		Assert.True(Active("Bigwin"));   // 75,000 on a 6,000 total bet: a big win (over 10 times)
+		Until(() => Text("total_amount") == "75,000", 10f);
 		Assert.NotNull(Program.FindObject("1(Clone)"));
 		Assert.NotNull(Program.FindObject("2(Clone)"));
 		Assert.NotNull(Slot.Symbol_Idx[5].GetComponent<GamePlay_Symbol_2>().symbol_Anim);
