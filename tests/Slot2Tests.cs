@@ -229,6 +229,7 @@ public class Slot2Tests : IDisposable
 		Assert.Equal("+4 Lucky Bonus", Text("reward_spin_txt"));
 		Assert.Equal("4000 Bonus Chips", Text("reward_chip_txt"));
 		Until(() => GameObject.Find("Popup_UserLevelUp").transform.position.x == 8f, 5f);
+		Assert.Equal("4000 Chips Bonus", Text("rewardChip"));
 
 		EngineHost.RunFor(8f);
 		Assert.False(Shown("Popup_LevelUp"));

@@ -23,8 +23,8 @@ public class Popup_UserLevelUp : MonoBehaviour {
 	
 	public void UserLevelUp_Appear()
 	{
-		rewardChip.text = c_xml.userlevelinfoObj[ int.Parse( GamePlayDatas.xml_ReelSpin.user_level) ]["reward_chip"]+ " Chips Bonus";
-		rewardLuckyBonus.text = c_xml.userlevelinfoObj[ int.Parse( GamePlayDatas.xml_ReelSpin.user_level) ]["reward_spin"]+ " Lucky Bonus";
+		rewardChip.text = c_xml.userlevelinfoObj[ int.Parse( GamePlayDatas.xml_ReelSpin.user_level) - 1 ]["reward_chip"]+ " Chips Bonus";
+		rewardLuckyBonus.text = c_xml.userlevelinfoObj[ int.Parse( GamePlayDatas.xml_ReelSpin.user_level) - 1 ]["reward_spin"]+ " Lucky Bonus";
 		
 		HOTween.To(this.gameObject.transform, 0.5f, new TweenParms().Prop("position", new Vector3(8f,0f,-10f)).Ease(EaseType.EaseOutBack).OnStepComplete(UserLevelUp_DisAppear));
 		
