@@ -23,7 +23,8 @@ public static class Slot2Scene
 		scene.Make("num_slot_info", top, typeof(tk2dTextMesh));
 		scene.Make("slotinfo_gauge", top, typeof(tk2dSlicedSprite));
 
-		// The bet and line buttons send betPlus/betMinus/betMax/linePlus/lineMinus/MoveToLobby to this object.
+		// Woken before Reel_Set: its Start sets the bet that a resumed free spin asks with. The bet and line buttons send
+		// betPlus/betMinus/betMax/linePlus/lineMinus/MoveToLobby to this object.
 		scene.Make("GamePlay_UIManager", null, typeof(GamePlay_UIManager_2));
 		GameObject effects = scene.Make("GamePlay_EffectManager", null, typeof(GamePlay_EffectManager_2));
 		GamePlay_EffectManager_2 effect = effects.GetComponent<GamePlay_EffectManager_2>();
@@ -72,6 +73,7 @@ public static class Slot2Scene
 		slot.BT_PayTable = UpDown(scene, "BT_PayTable", ui);
 		slot.reelEffect_Anim = scene.MakeHidden("reelEffect_Anim", ui, typeof(Animator)).GetComponent<Animator>();
 
+		// The popups wake after Reel_Set (their Awake finds its slot manager); hidden below the screen until called.
 		GameObject bonusScatter = scene.Make("Popup_BonusScatter", null, typeof(Popup_BonusScatter));
 		Popup_BonusScatter bonusScatterPopup = bonusScatter.GetComponent<Popup_BonusScatter>();
 		bonusScatterPopup.BonusPopup = Panel(scene, "BonusPopup", bonusScatter);
