@@ -17,6 +17,7 @@ public class Scenes
 		EngineHost.RegisterScene("LobbyScene", LobbyScene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot1", Slot1Scene.Build);
 		LobbyScene.RegisterPrefabs();
+		EngineHost.RegisterScene("GamePlay_Slot2", Slot2Scene.Build);
 	}
 
 	// The first scene (build index 0): it has no name the code loads.
