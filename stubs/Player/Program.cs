@@ -5,6 +5,7 @@
 //   wait SECONDS                let that much game time pass
 //   show                        the text on screen (active text meshes by object name), open popups, active buttons,
 //                               the offset of a scrolled list
+//   contact OBJECT OTHER        what the physics engine delivers when OTHER's collider meets OBJECT's trigger
 //   attach OBJECT COMPONENT, call NAME.METHOD [ARG...]   scripts no scene holds (see HostCommands.cs)
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
@@ -47,9 +48,10 @@ public static class Program
 				else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
 				else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
 				else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
+				else if (words[0] == "contact" && words.Length == 3) Contact(words[1], words[2]);
 				else if (words[0] == "attach" && words.Length == 3) HostCommands.Attach(words[1], words[2]);
 				else if (words[0] == "call" && words.Length >= 2) HostCommands.Call(line.Substring(5));
-				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | attach OBJECT COMPONENT | call NAME.METHOD [ARG...] | quit");
+				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | attach OBJECT COMPONENT | call NAME.METHOD [ARG...] | quit");
 				EngineHost.RunUntilIdle();
 				if (Application.quitRequested) { Console.WriteLine("(the game quit)"); break; }
 			} catch (Exception e) {
@@ -80,6 +82,15 @@ public static class Program
 		if (arg == null) go.SendMessage(method);
 		else if (int.TryParse(arg, out number)) go.SendMessage(method, number);
 		else go.SendMessage(method, arg);
+	}
+
+	// A trigger contact (no physics here): OnTriggerEnter(OTHER's collider) on OBJECT's scripts, as the host sends it.
+	public static void Contact(string objectName, string otherName)
+	{
+		GameObject go = FindObject(objectName);
+		Collider other = EngineHost.AllObjects.Select(o => o.GetComponent<Collider>()).FirstOrDefault(c => c != null && c.name == otherName);
+		if (go == null || other == null) { Console.WriteLine("no object " + (go == null ? objectName : otherName + " with a collider")); return; }
+		go.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active

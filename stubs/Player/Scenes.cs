@@ -15,9 +15,10 @@ public class Scenes
 	{
 		EngineHost.RegisterScene("MainScene", MainScene.Build);
 		EngineHost.RegisterScene("LobbyScene", LobbyScene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot1", Slot1Scene.Build);
 		LobbyScene.RegisterPrefabs();
+		EngineHost.RegisterScene("GamePlay_Slot2", Slot2Scene.Build);
 		EngineHost.RegisterScene("TestScene2", TestScene2.Build);
-		SymbolAnimations.Register();
 	}
 
 	// The first scene (build index 0): it has no name the code loads.
