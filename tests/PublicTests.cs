@@ -12,7 +12,7 @@ public class PublicTests
 	static readonly string Data = Path.Combine(Scenes.Root, "tests", "data", "public");
 	readonly List<string> log = new List<string>();
 
-	GameServer Boot()
+	GameServer Boot(string data = null)
 	{
 		EngineHost.Reset();
 		EngineHost.Log = text => log.Add(text);
@@ -22,7 +22,7 @@ public class PublicTests
 		c_gv.myInfo = null;
 		c_gv.bParsingEnd = false;
 		StaticSet.CurrentSceneName = string.Empty;
-		GameServer server = GameServer.Start(Data);
+		GameServer server = GameServer.Start(data ?? Data);
 		server.Log = text => { };
 		StaticSet.SERVER_URL = server.Url;
 		Scenes.RegisterAll();
@@ -130,23 +130,49 @@ public class PublicTests
 	}
 
 	[Fact]
-	public void AnimationEvent_LeverOfTheLuckyBonus_EndsItsPlayback_WhenTheHostDeliversIt()
+	public void AnimationEvents_EndTheLuckyBonusLever_AndASlotSymbolsWinAnimation_WhenTheHostDeliversThem()
 	{
-		GameServer server = Boot();
+		GameServer server = Boot(Path.Combine(Data, "anim"));
 		try {
-			GameObject.Find("MAIN_UI").SendMessage("Click_FacebookStart");
-			EngineHost.RunUntilIdle();
-			Program.Click("BOTTOM", "touchBtnLuckyBonus", null);
-			EngineHost.RunUntilIdle();
-			Program.Click("Popup_LuckyBonus", "StartReelSpin", null);
-			EngineHost.RunUntilIdle();
+			Click("MAIN_UI", "Click_GuestStart");
+			Click("BOTTOM", "touchBtnLuckyBonus");
+			Click("Popup_LuckyBonus", "StartReelSpin");
 			Animator lever = GameObject.Find("Popup_LuckyBonus").GetComponent<Lucky_Bonus>().luckyBonus_Handle.handleAnim;
 			Assert.True(lever.enabled && lever.isPlaying);
-
-			Program.Click("handle", "SetAnimState", null);
+			HostCommands.Event("handle", "SetAnimState");
 			Assert.False(lever.isPlaying);
+			Click("Popup_LuckyBonus", "Click_Close");
+
+			Program.Click("SLOT_list", "touchBtnSlot", "1");
+			RunUntil(() => Application.loadedLevelName == "GamePlay_Slot1");
+			EngineHost.Frame();
+			Program.Click("Reel_Set", "StartSlotSpin", null);
+			GameObject line1 = null, line2 = null;
+			RunUntil(() => (line1 = GameObject.Find("1(Clone)")) != null && EngineHost.AllObjects.Any(o => o.name == "2(Clone)"));
+			line2 = EngineHost.AllObjects.Single(o => o.name == "2(Clone)");
+			RunUntil(() => !line2.activeSelf);
+			EngineHost.RunFor(3f);
+			Assert.True(line1.activeSelf && !line2.activeSelf);   // the first win line waits for its last symbol's animation
+
+			GamePlay_Symbol_1 last = GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_1>().Symbol_Idx[8].GetComponent<GamePlay_Symbol_1>();
+			Assert.True(last.isAnimationPlaying);
+			HostCommands.Event("slot01_symbol_9(Clone)", "SetAnimState");
+			RunUntil(() => line2.activeSelf);
+			Assert.False(line1.activeSelf);
 		} finally {
 			server.Stop();
 		}
+	}
+
+	static void Click(string objectName, string method)
+	{
+		Program.Click(objectName, method, null);
+		EngineHost.RunUntilIdle();
+	}
+
+	static void RunUntil(System.Func<bool> done, float maxSeconds = 30f)
+	{
+		for (float end = Time.time + maxSeconds; !done() && Time.time < end; ) EngineHost.Frame();
+		Assert.True(done());
 	}
 }

@@ -2,6 +2,8 @@
 //   attach OBJECT COMPONENT     place a script on an object (made, active, when there is none), as a scene file would
 //   call NAME.METHOD [ARG...]   a caller's call with string arguments ("..." for one with spaces): a public method
 //                               of a component on object NAME, else a public static method of the game's class NAME
+//   event OBJECT METHOD         an animation event: every active object of that name playing the clip gets it
+//                               (the win animations are named after the symbol: slot01_symbol_9(Clone))
 using System;
 using System.Linq;
 using System.Reflection;
@@ -21,6 +23,13 @@ public static class HostCommands
 		foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
 			if (f.FieldType == typeof(string) && f.GetValue(component) == null) f.SetValue(component, string.Empty);
 		return component;
+	}
+
+	public static void Event(string objectName, string method)
+	{
+		GameObject[] playing = EngineHost.AllObjects.Where(o => o.name == objectName && o.activeInHierarchy).ToArray();
+		Console.WriteLine("(" + playing.Length + " " + objectName + ")");
+		foreach (GameObject go in playing) go.SendMessage(method);
 	}
 
 	public static object Call(string line)

@@ -6,7 +6,8 @@
 //   show                        the text on screen (active text meshes by object name), open popups, active buttons,
 //                               the offset of a scrolled list
 //   contact OBJECT OTHER        what the physics engine delivers when OTHER's collider meets OBJECT's trigger
-//   attach OBJECT COMPONENT, call NAME.METHOD [ARG...]   scripts no scene holds (see HostCommands.cs)
+//   attach OBJECT COMPONENT, call NAME.METHOD [ARG...], event OBJECT METHOD   scripts no scene holds, animation
+//                               events (see HostCommands.cs)
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
@@ -51,7 +52,8 @@ public static class Program
 				else if (words[0] == "contact" && words.Length == 3) Contact(words[1], words[2]);
 				else if (words[0] == "attach" && words.Length == 3) HostCommands.Attach(words[1], words[2]);
 				else if (words[0] == "call" && words.Length >= 2) HostCommands.Call(line.Substring(5));
-				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | attach OBJECT COMPONENT | call NAME.METHOD [ARG...] | quit");
+				else if (words[0] == "event" && words.Length == 3) HostCommands.Event(words[1], words[2]);
+				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | attach OBJECT COMPONENT | call NAME.METHOD [ARG...] | event OBJECT METHOD | quit");
 				EngineHost.RunUntilIdle();
 				if (Application.quitRequested) { Console.WriteLine("(the game quit)"); break; }
 			} catch (Exception e) {
