@@ -3,6 +3,7 @@
 //   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
 //   wait SECONDS                let that much game time pass
 //   show                        the text on screen (active text meshes by object name), open popups, active buttons
+//   contact OBJECT OTHER        a physics trigger, as the host delivers it: OBJECT gets OnTriggerEnter(OTHER's Collider)
 //   quit
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
@@ -42,7 +43,8 @@ public static class Program
 				else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
 				else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
 				else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
-				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | quit");
+				else if (words[0] == "contact" && words.Length == 3) Contact(words[1], words[2]);
+				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | quit");
 				EngineHost.RunUntilIdle();
 			} catch (Exception e) {
 				Console.WriteLine("error: " + e);
@@ -71,6 +73,16 @@ public static class Program
 		if (arg == null) go.SendMessage(method);
 		else if (int.TryParse(arg, out number)) go.SendMessage(method, number);
 		else go.SendMessage(method, arg);
+	}
+
+	// A trigger contact (no physics here): OTHER is the collider's object, by name or path ("JackPot_Wheel/1").
+	public static void Contact(string objectName, string otherName)
+	{
+		GameObject go = FindObject(objectName);
+		GameObject other = FindObject(otherName);
+		Collider collider = other != null ? other.GetComponent<Collider>() : null;
+		if (go == null || collider == null) { Console.WriteLine("no object " + (go == null ? objectName : otherName) + (go == null ? "" : " with a collider")); return; }
+		go.SendMessage("OnTriggerEnter", collider);
 	}
 
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups, the active buttons.
