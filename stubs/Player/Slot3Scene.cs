@@ -107,6 +107,10 @@ public static class Slot3Scene
 		for (int i = 1; i <= 4; i++) scene.Make(i.ToString(), jackpot.JackPot_Wheel.gameObject, typeof(Collider));
 		for (int i = 1; i <= 8; i++) scene.Make("p" + i, jackpot.JackPot_Wheel.gameObject, typeof(Collider));
 		jackpot.JackPot_amount = scene.Make("JackPot_amount", jackpot.JackPot.gameObject, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		jackpot.jackpot_amount_1 = scene.Make("jackpot_amount_1", jackpot.JackPot.gameObject, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		jackpot.jackpot_amount_2 = scene.Make("jackpot_amount_2", jackpot.JackPot.gameObject, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		jackpot.jackpot_amount_3 = scene.Make("jackpot_amount_3", jackpot.JackPot.gameObject, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		jackpot.jackpot_amount_4 = scene.Make("jackpot_amount_4", jackpot.JackPot.gameObject, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
 		scene.Make("SpinPoint", jackpot.JackPot.gameObject, typeof(SpinPoint));
 		jackpot.jackpot_1 = scene.MakeHidden("jackpot_1", jackpot.JackPot.gameObject);
 		jackpot.jackpot_2 = scene.MakeHidden("jackpot_2", jackpot.JackPot.gameObject);
@@ -115,7 +119,7 @@ public static class Slot3Scene
 
 		GameObject payTableObject = Popup(scene, "Popup_PayTable", typeof(Popup_PayTable));
 		Popup_PayTable payTable = payTableObject.GetComponent<Popup_PayTable>();
-		payTable.table1 = scene.Make("table1", payTableObject).transform;
+		payTable.table1 = scene.MakeHidden("table1", payTableObject).transform;
 		payTable.table2 = scene.MakeHidden("table2", payTableObject).transform;
 
 		Popup(scene, "Popup_UserLevelUp", typeof(Popup_UserLevelUp)).transform.position = new Vector3(-400f, 0f, -10f);

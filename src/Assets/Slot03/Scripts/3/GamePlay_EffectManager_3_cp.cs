@@ -776,7 +776,7 @@ public class GamePlay_EffectManager_3 : MonoBehaviour
 					}
 				}
 			}
-			if(gamePlay_SlotManager_3.isAutoSpin || gamePlay_SlotManager_3.SlotMode == GamePlayDatas.STATE_BONUS || gamePlay_SlotManager_3.SlotMode == GamePlayDatas.STATE_SCATTER)
+			if(gamePlay_SlotManager_3.isAutoSpin || gamePlay_SlotManager_3.SlotMode == GamePlayDatas.STATE_BONUS || gamePlay_SlotManager_3.SlotMode == GamePlayDatas.STATE_SCATTER || gamePlay_SlotManager_3.isBonus || gamePlay_SlotManager_3.isScatter)
 			{
 				StartCoroutine("AutoSpinWinEffect");
 			}
