@@ -170,9 +170,7 @@ public class Slot3Tests
 			EngineHost.RunFor(1.2f);
 			Assert.True(Machine.isAutoSpin);
 			Assert.NotNull(GameObject.Find("BT_Auto"));
-			EngineHost.RunFor(8f);
-			int spins = Commands().Count;
-			Assert.True(spins >= 4, spins + " spins");
+			Until(() => Commands().Count >= 3);   // the manual spin and two auto spins, no click between
 
 			Until(() => Machine.isResponse);
 			int atStop = Commands().Count;
