@@ -15,6 +15,7 @@ public class Scenes
 	{
 		EngineHost.RegisterScene("MainScene", MainScene.Build);
 		EngineHost.RegisterScene("LobbyScene", LobbyScene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot4", Slot4Scene.Build);
 	}
 
 	// The first scene (build index 0): it has no name the code loads.
