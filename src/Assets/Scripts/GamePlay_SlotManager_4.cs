@@ -482,7 +482,7 @@ public class GamePlay_SlotManager_4 : MonoBehaviour {
         {
             jackNotPotSpin.StartJackPotAnimation();
         }
-        else if (isWin == true)
+        else if (isWin == true && winPrice > 0)
         {
             if (winPrice > 0)
             {
@@ -518,7 +518,7 @@ public class GamePlay_SlotManager_4 : MonoBehaviour {
             }
             else if (SlotMode == GamePlayDatas.STATE_BONUS)
             {
-                if (isBonus == false && isScatter == false)
+                if (isBonus == false)
                 {
                     if (bonus_spin_Count > 0)
                     {
