@@ -16,6 +16,7 @@ public class Scenes
 		EngineHost.RegisterScene("MainScene", MainScene.Build);
 		EngineHost.RegisterScene("LobbyScene", LobbyScene.Build);
 		LobbyScene.RegisterPrefabs();
+		EngineHost.RegisterScene("GamePlay_Slot5", Slot5Scene.Build); EngineHost.RegisterScene("GamePlay_Slot6", Slot6Scene.Build);
 	}
 
 	// The first scene (build index 0): it has no name the code loads.

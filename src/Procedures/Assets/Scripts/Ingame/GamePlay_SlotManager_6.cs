@@ -160,6 +160,8 @@ public class GamePlay_SlotManager_6 : MonoBehaviour
 		isBonus = false;
 		isScatter = false;
 		isLevelUp = false;
+		// 레벨업 팝업이 떠 있는 동안 새 스핀을 시작하면 그 팝업은 다시 띄우지 않는다
+		_levelup = false;
 	}
 
 	void SetSpinButton (bool spin, bool stop, bool auto)
@@ -512,9 +514,9 @@ public class GamePlay_SlotManager_6 : MonoBehaviour
 	{
 		if (_levelup && SlotMode == GamePlayDatas.STATE_NORMAL) {
 			popup_LevelUp.SetLevelUpText (GamePlayDatas.SlotLevel.ToString (),
-			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel] ["reward_spin"],
-			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel] ["reward_chip"],
-			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel] ["bet"]);
+			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel - 1] ["reward_spin"],
+			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel - 1] ["reward_chip"],
+			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel - 1] ["bet"]);
 			popup_LevelUp.StartPopUpAnimation ();
 		}
 	}
