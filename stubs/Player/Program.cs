@@ -1,8 +1,11 @@
 // Stands in for the Unity player, the host of the game's scripts: it starts the game-server stand-in, builds the boot
 // scene, runs the frames, and takes typed commands that do what a person's touches would:
-//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
+//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one;
+//                               OBJECT may end a path as GameObject.Find takes it: invitecontent/1 is the row "1" of that list)
 //   wait SECONDS                let that much game time pass
-//   show                        the text on screen (active text meshes by object name), open popups, active buttons
+//   show                        the text on screen (active text meshes by object name), open popups, active buttons,
+//                               the offset of a scrolled list
+//   contact OBJECT OTHER        what the physics engine delivers when OTHER's collider meets OBJECT's trigger
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
@@ -42,7 +45,8 @@ public static class Program
 				else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
 				else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
 				else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
-				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | quit");
+				else if (words[0] == "contact" && words.Length == 3) Contact(words[1], words[2]);
+				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | quit");
 				EngineHost.RunUntilIdle();
 				if (Application.quitRequested) { Console.WriteLine("(the game quit)"); break; }
 			} catch (Exception e) {
@@ -74,8 +78,17 @@ public static class Program
 		else go.SendMessage(method, arg);
 	}
 
+	// A trigger contact (no physics here): OnTriggerEnter(OTHER's collider) on OBJECT's scripts, as the host sends it.
+	public static void Contact(string objectName, string otherName)
+	{
+		GameObject go = FindObject(objectName);
+		Collider other = EngineHost.AllObjects.Select(o => o.GetComponent<Collider>()).FirstOrDefault(c => c != null && c.name == otherName);
+		if (go == null || other == null) { Console.WriteLine("no object " + (go == null ? objectName : otherName + " with a collider")); return; }
+		go.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
+	}
+
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active
-	// parts), the active buttons.
+	// parts), the loading overlay when it is on, the active buttons.
 	public static List<string> Show()
 	{
 		List<string> lines = new List<string>();
@@ -89,6 +102,12 @@ public static class Program
 			List<string> parts = new List<string>();
 			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) parts.Add(child.name);
 			lines.Add("popup: " + go.name + (parts.Count > 0 ? " (" + string.Join(" ", parts) + ")" : ""));
+		}
+		if (shown.Any(o => o.name == "UI_Loading")) lines.Add("loading: on");
+		foreach (GameObject go in shown) {
+			tk2dUIScrollableArea area = go.GetComponent<tk2dUIScrollableArea>();
+			if (area != null && area.contentContainer != null && area.contentContainer.transform.position.x != 0)
+				lines.Add("scrolled: " + area.contentContainer.name + " x " + area.contentContainer.transform.position.x);
 		}
 		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
 		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
