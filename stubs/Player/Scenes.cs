@@ -18,6 +18,8 @@ public class Scenes
 		EngineHost.RegisterScene("GamePlay_Slot1", Slot1Scene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot2", Slot2Scene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot4", Slot4Scene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot5", Slot5Scene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot6", Slot6Scene.Build);
 		LobbyScene.RegisterPrefabs();
 	}
 
