@@ -88,11 +88,11 @@ public static class Program
 	}
 
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active
-	// parts), the loading overlay when it is on, the active buttons.
+	// parts), the loading overlay when it is on, the active buttons; not what the game has parked off screen (y -1500).
 	public static List<string> Show()
 	{
 		List<string> lines = new List<string>();
-		List<GameObject> shown = EngineHost.AllObjects.Where(o => o.activeInHierarchy).ToList();
+		List<GameObject> shown = EngineHost.AllObjects.Where(o => o.activeInHierarchy && !Parked(o)).ToList();
 		foreach (GameObject go in shown) {
 			tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
 			if (mesh != null && !string.IsNullOrEmpty(mesh.text)) lines.Add(go.name + ": " + mesh.text);
@@ -101,6 +101,7 @@ public static class Program
 			if (go.transform.parent != null || !go.name.StartsWith("Popup")) continue;
 			List<string> parts = new List<string>();
 			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) parts.Add(child.name);
+			if (parts.Count == 0 && go.transform.childCount > 0) continue; // all its panels are hidden: closed
 			lines.Add("popup: " + go.name + (parts.Count > 0 ? " (" + string.Join(" ", parts) + ")" : ""));
 		}
 		if (shown.Any(o => o.name == "UI_Loading")) lines.Add("loading: on");
@@ -112,5 +113,15 @@ public static class Program
 		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
 		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
 		return lines;
+	}
+
+	// A popup that the game keeps in the scene and moves off screen when it closes (to y -1500, or x -400 for the
+	// player's level-up), with all it holds.
+	static bool Parked(GameObject go)
+	{
+		Transform root = go.transform;
+		while (root.parent != null) root = root.parent;
+		Vector3 at = root.position;
+		return root.name.StartsWith("Popup") && (at.y <= -1000 || Math.Abs(at.x) >= 400);
 	}
 }
