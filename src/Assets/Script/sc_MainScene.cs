@@ -58,91 +58,49 @@ public class sc_MainScene : MonoBehaviour {
             c_gv.bParsingEnd = false;
             c_gv.myInfo = null;
 
-            if (c_gv.bLogin)
-            {
-                c_gv.myInfo = new c_user(
-                    0,
-                    c_xml.obj["mid"],
-                    c_xml.obj["uid"],
-                    c_xml.obj["locale"],
-                    c_xml.obj["sex"],
-                    c_xml.obj["age"],
-                    c_xml.obj["exp"],
-                    c_xml.obj["level"],
-                    c_xml.obj["coin"],
-                    c_xml.obj["fb_fname"],
-                    c_xml.obj["fb_name"],
-                    c_xml.obj["fb_imgsrc"],
-                    c_xml.obj["like_app"],
-                    c_xml.obj["lobby_freespin"],
-                    c_xml.obj["total_spend"],
-                    c_xml.obj["total_gain"],
-                    c_xml.obj["slot_last_mid"],
-                    c_xml.obj["vip_left_time"],
-                    c_xml.obj["is_vip"],
-                    c_xml.obj["achieve_count"],
-                    c_xml.obj["invite_success"],
-                    c_xml.obj["freespin_reward_date"],
-                    c_xml.obj["reg_date"],
-                    c_xml.obj["last_access_date"],
-                    c_xml.obj["visit_count"],
-                    c_xml.obj["neighbor_count"],
-                    c_xml.obj["like"],
-                    c_xml.obj["collect_left_time"],
-                    c_xml.obj["collect_chips"],
-                    null,
-                    c_xml.obj["have_purchase"]
-                    );
-
-                c_gv.bConnectInit = false;
-
-                EncryptedPlayerPrefs.SetInt("isPlayedGuest", 0);
-
-                GameObject.Find("SceneManager").GetComponent<ACSceneManager>().MoveToScene("LobbyScene", 2);
-            }
-            else
-            {
+            if (!c_gv.bLogin)
                 c_util.F_LOG("success nf login");
 
-                c_gv.myInfo = new c_user( 2,
-                    c_xml.obj["unique_id"],
-                    c_xml.obj["uid"],
-                    c_xml.obj["locale"],
-                    c_xml.obj["sex"],
-                    c_xml.obj["age"],
-                    c_xml.obj["exp"],
-                    c_xml.obj["level"],
-                    c_xml.obj["coin"],
-                    c_xml.obj["fb_fname"],
-                    c_xml.obj["fb_name"],
-                    c_xml.obj["fb_imgsrc"],
-                    c_xml.obj["like_app"],
-                    c_xml.obj["lobby_freespin"],
-                    c_xml.obj["total_spend"],
-                    c_xml.obj["total_gain"],
-                    c_xml.obj["slot_last_mid"],
-                    c_xml.obj["vip_left_time"],
-                    c_xml.obj["is_vip"],
-                    c_xml.obj["achieve_count"],
-                    c_xml.obj["invite_success"],
-                    c_xml.obj["freespin_reward_date"],
-                    c_xml.obj["reg_date"],
-                    c_xml.obj["last_access_date"],
-                    c_xml.obj["visit_count"],
-                    c_xml.obj["neighbor_count"],
-                    null,
-                    c_xml.obj["collect_left_time"],
-                    c_xml.obj["collect_chips"],
-                    null,
-                    c_xml.obj["have_purchase"]
-                    );
+            // sc_LobbyBottomUI 와 같은 값으로 (로그인 0 / 게스트 2)
+            c_gv.myInfo = new c_user(
+                c_gv.bLogin ? 0 : 2,
+                c_xml.obj[c_gv.bLogin ? "mid" : "unique_id"],
+                c_xml.obj["uid"],
+                c_xml.obj["locale"],
+                c_xml.obj["sex"],
+                c_xml.obj["age"],
+                c_xml.obj["exp"],
+                c_xml.obj["level"],
+                c_xml.obj["coin"],
+                c_xml.obj["fb_fname"],
+                c_xml.obj["fb_name"],
+                c_xml.obj["fb_imgsrc"],
+                c_xml.obj["like_app"],
+                c_xml.obj["lobby_freespin"],
+                c_xml.obj["total_spend"],
+                c_xml.obj["total_gain"],
+                c_xml.obj["slot_last_mid"],
+                c_xml.obj["vip_left_time"],
+                c_xml.obj["is_vip"],
+                c_xml.obj["achieve_count"],
+                c_xml.obj["invite_success"],
+                c_xml.obj["freespin_reward_date"],
+                c_xml.obj["reg_date"],
+                c_xml.obj["last_access_date"],
+                c_xml.obj["visit_count"],
+                c_xml.obj["neighbor_count"],
+                c_gv.bLogin ? c_xml.obj["like"] : null,
+                c_xml.obj["collect_left_time"],
+                c_xml.obj["collect_chips"],
+                null,
+                c_xml.obj["have_purchase"]
+                );
 
-                c_gv.bConnectInit = false;
+            c_gv.bConnectInit = false;
 
-                EncryptedPlayerPrefs.SetInt("isPlayedGuest", 1);
+            EncryptedPlayerPrefs.SetInt("isPlayedGuest", c_gv.bLogin ? 0 : 1);
 
-                GameObject.Find("SceneManager").GetComponent<ACSceneManager>().MoveToScene("LobbyScene", 2);
-            }
+            GameObject.Find("SceneManager").GetComponent<ACSceneManager>().MoveToScene("LobbyScene", 2);
         }
     }
 
