@@ -289,10 +289,10 @@ public class Slot3Tests
 			Click("Popup_Jackpot_Slot3", "StartSpin");
 			Assert.Equal("m_xml_receipt_jackpot", server.Requests.Last().Key);
 			Assert.Equal("3", server.Requests.Last().Value["mid"]);
-			Program.Contact("SpinPoint", "JackPot_Wheel/2");
+			Program.Contact("SpinPoint", "2");
 			Assert.True(GameObject.Find("Popup_Jackpot_Slot3").GetComponent<JackPotSpin>().isResponse);   // not the won segment
 
-			Program.Contact("SpinPoint", "JackPot_Wheel/1");
+			Program.Contact("SpinPoint", "1");
 			EngineHost.RunUntilIdle();
 			Assert.Equal("173,400", Text("num_chips_13chars"));
 			Assert.Equal("50,000", Text("totalwin_txt"));

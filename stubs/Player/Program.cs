@@ -1,9 +1,11 @@
 // Stands in for the Unity player, the host of the game's scripts: it starts the game-server stand-in, builds the boot
 // scene, runs the frames, and takes typed commands that do what a person's touches would:
-//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one)
+//   click OBJECT METHOD [ARG]   what a button wired to OBJECT.METHOD does (SendMessage; ARG an int when it reads as one;
+//                               OBJECT may end a path as GameObject.Find takes it: invitecontent/1 is the row "1" of that list)
 //   wait SECONDS                let that much game time pass
-//   show                        the text on screen (active text meshes by object name), open popups, active buttons
-//   contact OBJECT OTHER        a physics trigger, as the host delivers it: OBJECT gets OnTriggerEnter(OTHER's Collider)
+//   show                        the text on screen (active text meshes by object name), open popups, active buttons,
+//                               the offset of a scrolled list
+//   contact OBJECT OTHER        what the physics engine delivers when OTHER's collider meets OBJECT's trigger
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
@@ -76,22 +78,21 @@ public static class Program
 		else go.SendMessage(method, arg);
 	}
 
-	// A trigger contact (no physics here): OTHER is the collider's object, by name or path ("JackPot_Wheel/1").
+	// A trigger contact (no physics here): OnTriggerEnter(OTHER's collider) on OBJECT's scripts, as the host sends it.
 	public static void Contact(string objectName, string otherName)
 	{
 		GameObject go = FindObject(objectName);
-		GameObject other = FindObject(otherName);
-		Collider collider = other != null ? other.GetComponent<Collider>() : null;
-		if (go == null || collider == null) { Console.WriteLine("no object " + (go == null ? objectName : otherName) + (go == null ? "" : " with a collider")); return; }
-		go.SendMessage("OnTriggerEnter", collider);
+		Collider other = EngineHost.AllObjects.Select(o => o.GetComponent<Collider>()).FirstOrDefault(c => c != null && c.name == otherName);
+		if (go == null || other == null) { Console.WriteLine("no object " + (go == null ? objectName : otherName + " with a collider")); return; }
+		go.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active
-	// parts), the active buttons.
+	// parts), the loading overlay when it is on, the active buttons; not what the game has parked off screen (y -1500).
 	public static List<string> Show()
 	{
 		List<string> lines = new List<string>();
-		List<GameObject> shown = EngineHost.AllObjects.Where(o => o.activeInHierarchy).ToList();
+		List<GameObject> shown = EngineHost.AllObjects.Where(o => o.activeInHierarchy && !Parked(o)).ToList();
 		foreach (GameObject go in shown) {
 			tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
 			if (mesh != null && !string.IsNullOrEmpty(mesh.text)) lines.Add(go.name + ": " + mesh.text);
@@ -100,10 +101,27 @@ public static class Program
 			if (go.transform.parent != null || !go.name.StartsWith("Popup")) continue;
 			List<string> parts = new List<string>();
 			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) parts.Add(child.name);
+			if (parts.Count == 0 && go.transform.childCount > 0) continue; // all its panels are hidden: closed
 			lines.Add("popup: " + go.name + (parts.Count > 0 ? " (" + string.Join(" ", parts) + ")" : ""));
+		}
+		if (shown.Any(o => o.name == "UI_Loading")) lines.Add("loading: on");
+		foreach (GameObject go in shown) {
+			tk2dUIScrollableArea area = go.GetComponent<tk2dUIScrollableArea>();
+			if (area != null && area.contentContainer != null && area.contentContainer.transform.position.x != 0)
+				lines.Add("scrolled: " + area.contentContainer.name + " x " + area.contentContainer.transform.position.x);
 		}
 		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
 		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
 		return lines;
+	}
+
+	// A popup that the game keeps in the scene and moves off screen when it closes (to y -1500, or x -400 for the
+	// player's level-up), with all it holds.
+	static bool Parked(GameObject go)
+	{
+		Transform root = go.transform;
+		while (root.parent != null) root = root.parent;
+		Vector3 at = root.position;
+		return root.name.StartsWith("Popup") && (at.y <= -1000 || Math.Abs(at.x) >= 400);
 	}
 }
