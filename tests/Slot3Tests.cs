@@ -226,6 +226,7 @@ public class Slot3Tests
 			Assert.Equal("2", Text("level_txt"));
 			Assert.Equal("+2 Lucky Bonus", Text("reward_spin_txt"));
 			Assert.Equal("2000 Bonus Chips", Text("reward_chip_txt"));
+			Assert.Equal("4000 Chips Bonus", Text("rewardChip"));   // the player's level-2 reward
 			Assert.Equal("2", Text("txt_user_info"));
 			Assert.Equal("2", Text("num_slot_info"));
 			Assert.Equal("126,400", Text("num_chips_13chars"));
