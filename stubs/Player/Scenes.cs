@@ -17,11 +17,11 @@ public class Scenes
 		EngineHost.RegisterScene("LobbyScene", LobbyScene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot1", Slot1Scene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot2", Slot2Scene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot3", Slot3Scene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot4", Slot4Scene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot5", Slot5Scene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot6", Slot6Scene.Build);
 		LobbyScene.RegisterPrefabs();
-		EngineHost.RegisterScene("GamePlay_Slot3", Slot3Scene.Build);
 	}
 
 	// The first scene (build index 0): it has no name the code loads.
