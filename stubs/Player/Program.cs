@@ -6,6 +6,7 @@
 //   show                        the text on screen (active text meshes by object name), open popups, active buttons,
 //                               the offset of a scrolled list
 //   contact OBJECT OTHER        what the physics engine delivers when OTHER's collider meets OBJECT's trigger
+//   A; B                        commands on one line run one after another, with no idle run between them
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
@@ -39,14 +40,10 @@ public static class Program
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Console.WriteLine("> " + line);
-			string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			try {
-				if (words[0] == "quit") break;
-				else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
-				else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
-				else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
-				else if (words[0] == "contact" && words.Length == 3) Contact(words[1], words[2]);
-				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | quit");
+				// commands joined by ';' run one after another with no idle run between them (a press while the reels turn)
+				foreach (string command in line.Split(';'))
+					if (!Run(command.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))) { server.Stop(); return 0; }
 				EngineHost.RunUntilIdle();
 				if (Application.quitRequested) { Console.WriteLine("(the game quit)"); break; }
 			} catch (Exception e) {
@@ -55,6 +52,19 @@ public static class Program
 		}
 		server.Stop();
 		return 0;
+	}
+
+	// One command; false for quit.
+	static bool Run(string[] words)
+	{
+		if (words.Length == 0) return true;
+		if (words[0] == "quit") return false;
+		else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+		else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
+		else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
+		else if (words[0] == "contact" && words.Length == 3) Contact(words[1], words[2]);
+		else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | quit (join them with ';')");
+		return true;
 	}
 
 	// The object a command names: the active one GameObject.Find gives, else any live one of that name (an inactive
