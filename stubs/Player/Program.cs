@@ -8,6 +8,7 @@
 //   contact OBJECT OTHER        what the physics engine delivers when OTHER's collider meets OBJECT's trigger
 //   attach OBJECT COMPONENT, call NAME.METHOD [ARG...], event OBJECT METHOD   scripts no scene holds, animation
 //                               events (see HostCommands.cs)
+//   A; B                        commands on one line run one after another, with no idle run between them
 //   quit                        (the Player also ends when the game calls Application.Quit, or on end of input)
 // Usage: dotnet run --project stubs/Player [-- DATA_FOLDER]   (default: stubs/GameServer/data)
 using System;
@@ -43,17 +44,10 @@ public static class Program
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Console.WriteLine("> " + line);
-			string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			try {
-				if (words[0] == "quit") break;
-				else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
-				else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
-				else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
-				else if (words[0] == "contact" && words.Length == 3) Contact(words[1], words[2]);
-				else if (words[0] == "attach" && words.Length == 3) HostCommands.Attach(words[1], words[2]);
-				else if (words[0] == "call" && words.Length >= 2) HostCommands.Call(line.Substring(5));
-				else if (words[0] == "event" && words.Length == 3) HostCommands.Event(words[1], words[2]);
-				else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | attach OBJECT COMPONENT | call NAME.METHOD [ARG...] | event OBJECT METHOD | quit");
+				// commands joined by ';' run one after another with no idle run between them (a press while the reels turn)
+				foreach (string command in line.Split(';'))
+					if (!Run(command.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))) { server.Stop(); return 0; }
 				EngineHost.RunUntilIdle();
 				if (Application.quitRequested) { Console.WriteLine("(the game quit)"); break; }
 			} catch (Exception e) {
@@ -61,8 +55,23 @@ public static class Program
 			}
 		}
 		server.Stop();
-		assets.Stop();
 		return 0;
+	}
+
+	// One command; false for quit.
+	static bool Run(string[] words)
+	{
+		if (words.Length == 0) return true;
+		if (words[0] == "quit") return false;
+		else if (words[0] == "click" && words.Length >= 3) Click(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+		else if (words[0] == "wait" && words.Length == 2) EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
+		else if (words[0] == "show") foreach (string shown in Show()) Console.WriteLine(shown);
+		else if (words[0] == "contact" && words.Length == 3) Contact(words[1], words[2]);
+		else if (words[0] == "attach" && words.Length == 3) HostCommands.Attach(words[1], words[2]);
+		else if (words[0] == "call" && words.Length >= 2) HostCommands.Call(string.Join(" ", words.Skip(1)));
+		else if (words[0] == "event" && words.Length == 3) HostCommands.Event(words[1], words[2]);
+		else Console.WriteLine("commands: click OBJECT METHOD [ARG] | wait SECONDS | show | contact OBJECT OTHER | attach OBJECT COMPONENT | call NAME.METHOD [ARG...] | event OBJECT METHOD | quit (join them with ';')");
+		return true;
 	}
 
 	// The object a command names: the active one GameObject.Find gives, else any live one of that name (an inactive
@@ -96,11 +105,11 @@ public static class Program
 	}
 
 	// What the screen shows: "name: text" for each active text mesh with text, the open popups (with their active
-	// parts), the loading overlay when it is on, the active buttons.
+	// parts), the loading overlay when it is on, the active buttons; not what the game has parked off screen (y -1500).
 	public static List<string> Show()
 	{
 		List<string> lines = new List<string>();
-		List<GameObject> shown = EngineHost.AllObjects.Where(o => o.activeInHierarchy).ToList();
+		List<GameObject> shown = EngineHost.AllObjects.Where(o => o.activeInHierarchy && !Parked(o)).ToList();
 		foreach (GameObject go in shown) {
 			tk2dTextMesh mesh = go.GetComponent<tk2dTextMesh>();
 			if (mesh != null && !string.IsNullOrEmpty(mesh.text)) lines.Add(go.name + ": " + mesh.text);
@@ -109,6 +118,7 @@ public static class Program
 			if (go.transform.parent != null || !go.name.StartsWith("Popup")) continue;
 			List<string> parts = new List<string>();
 			foreach (Transform child in go.transform) if (child.gameObject.activeSelf) parts.Add(child.name);
+			if (parts.Count == 0 && go.transform.childCount > 0) continue; // all its panels are hidden: closed
 			lines.Add("popup: " + go.name + (parts.Count > 0 ? " (" + string.Join(" ", parts) + ")" : ""));
 		}
 		if (shown.Any(o => o.name == "UI_Loading")) lines.Add("loading: on");
@@ -120,5 +130,15 @@ public static class Program
 		List<string> buttons = shown.Where(o => o.GetComponent<tk2dUIItem>() != null).Select(o => o.name).ToList();
 		if (buttons.Count > 0) lines.Add("buttons: " + string.Join(" ", buttons));
 		return lines;
+	}
+
+	// A popup that the game keeps in the scene and moves off screen when it closes (to y -1500, or x -400 for the
+	// player's level-up), with all it holds.
+	static bool Parked(GameObject go)
+	{
+		Transform root = go.transform;
+		while (root.parent != null) root = root.parent;
+		Vector3 at = root.position;
+		return root.name.StartsWith("Popup") && (at.y <= -1000 || Math.Abs(at.x) >= 400);
 	}
 }

@@ -16,8 +16,12 @@ public class Scenes
 		EngineHost.RegisterScene("MainScene", MainScene.Build);
 		EngineHost.RegisterScene("LobbyScene", LobbyScene.Build);
 		EngineHost.RegisterScene("GamePlay_Slot1", Slot1Scene.Build);
-		LobbyScene.RegisterPrefabs();
 		EngineHost.RegisterScene("GamePlay_Slot2", Slot2Scene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot3", Slot3Scene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot4", Slot4Scene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot5", Slot5Scene.Build);
+		EngineHost.RegisterScene("GamePlay_Slot6", Slot6Scene.Build);
+		LobbyScene.RegisterPrefabs();
 		EngineHost.RegisterScene("TestScene2", TestScene2.Build);
 	}
 
