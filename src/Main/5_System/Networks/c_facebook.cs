@@ -19,7 +19,7 @@ namespace DorteRia.Networks
 			c_gv.bLoading = false;
 			if (FB.IsLoggedIn)
 			{
-				s_userAccessToken = FB.AccessToken;
+				StaticSet.Access_Token = s_userAccessToken = FB.AccessToken; // the Protocol_* pages read StaticSet.Access_Token
 				c_gv.bLogin = true;
 			}
 		}
@@ -34,6 +34,7 @@ namespace DorteRia.Networks
 		{
 			FB.Logout();
 			s_userAccessToken = null;
+			StaticSet.Access_Token = string.Empty;
 			c_gv.bLogin = false;
 			GameObject.Find("SceneManager").GetComponent<ACSceneManager>().MoveToScene("MainScene", 1);
 		}
