@@ -209,6 +209,7 @@ public class Slot4Tests
 		try {
 			Click("Reel_Set", "StartSlotSpin");
 			Assert.Equal("2", Text("level_txt"));
+			Assert.Equal("+2 Lucky Bonus", Text("reward_spin_txt"));
 			Assert.Equal("2", Text("num_slot_info"));
 			Assert.Equal("2", Text("txt_user_info"));
 			Assert.EndsWith(" Chips Bonus", Text("rewardChip"));

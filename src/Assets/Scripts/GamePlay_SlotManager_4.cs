@@ -767,9 +767,9 @@ public class GamePlay_SlotManager_4 : MonoBehaviour {
 		if(isJackPot == false && _levelup == true && this.SlotMode == GamePlayDatas.STATE_NORMAL)
 		{
             popup_LevelUp.SetLevelUpText(GamePlayDatas.SlotLevel.ToString(),
-                                         DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel]["reward_spin"],
-                                         DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel]["reward_chip"],
-                                         DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel]["bet"]);
+                                         DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel - 1]["reward_spin"],
+                                         DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel - 1]["reward_chip"],
+                                         DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel - 1]["bet"]);
             popup_LevelUp.StartPopUpAnimation();
             _levelup = false;
         }
