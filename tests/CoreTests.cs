@@ -1,40 +1,19 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
+using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // The game's core as the scenes join it: c_network's answers, the hourly countdown, ActionLoopManager, WebClient.
 public class CoreTests
 {
-	static GameServer Boot()
-	{
-		EngineHost.Reset();
-		EngineHost.Log = text => { };
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-		GameServer server = GameServer.Start(Path.Combine(Scenes.Root, "tests", "data", "core"));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
-		return server;
-	}
-
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
-
 	[Fact]
 	public void GuestLobby_HourlyBonusCountsDown_ThenIsCollectedThroughTheServer()
 	{
-		GameServer server = Boot();
+		GameServer server = Boot("core");
 		try {
 			GameObject.Find("MAIN_UI").SendMessage("Click_GuestStart");
 			EngineHost.RunUntilIdle();
@@ -92,7 +71,7 @@ public class CoreTests
 	[Fact]
 	public void WebClient_UnzipsAGzipAnswer_AndAFailedRequestOpensPopupRefresh_WhichReloadsTheScene()
 	{
-		GameServer server = Boot();
+		GameServer server = Boot("core");
 		try {
 			WebClient web = GameObject.Find("WebClient").GetComponent<WebClient>();
 			string answer = null;

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
+using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // The lobby's popups as the Player runs them after a guest start: options, shop and billing, not enough chips, lucky bonus.
@@ -11,34 +10,11 @@ public class LobbyPopupTests
 {
 	static GameServer Start()
 	{
-		EngineHost.Reset();
-		EngineHost.Log = text => { };
-		EngineHost.ResourcesRoot = Path.Combine(Scenes.Root, "src", "Assets", "Resources");
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-
-		GameServer server = GameServer.Start(Path.Combine(Scenes.Root, "tests", "data", "lobbypopups"));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
+		GameServer server = Boot("lobbypopups");
 		Click("MAIN_UI", "Click_GuestStart");
 		Assert.Equal("LobbyScene", Application.loadedLevelName);
 		return server;
 	}
-
-	static void Click(string objectName, string method)
-	{
-		Program.Click(objectName, method, null);
-		EngineHost.RunUntilIdle();
-	}
-
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
 
 	static GameObject Loading { get { return GameObject.Find("SceneManager").GetComponent<ACSceneManager>().UI_Loading; } }
 

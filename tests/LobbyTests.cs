@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
+using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // The lobby's jobs L2-L7 as the Player runs them: hourly bonus, Facebook login and logout, the friend bar, a friend's
@@ -15,28 +15,8 @@ public class LobbyTests
 
 	void Start(string button)
 	{
-		EngineHost.Reset();
-		EngineHost.Log = text => log.Add(text);
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.bLoading = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-		server = GameServer.Start(Path.Combine(Scenes.Root, "tests", "data", "lobby"));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
+		server = Boot("lobby", log.Add);
 		Click("MAIN_UI", button);
-	}
-
-	static void Click(string objectName, string method)
-	{
-		Program.Click(objectName, method, null);
-		EngineHost.RunUntilIdle();
 	}
 
 	// A click whose answer is awaited frame by frame, so that a 3-second effect it starts is still on.
@@ -47,7 +27,6 @@ public class LobbyTests
 		EngineHost.Frame();
 	}
 
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
 	static string Countdown() { return Text("num_h") + ":" + Text("num_m") + ":" + Text("num_s"); }
 	static FriendList_Obj Cell(int i) { return GameObject.Find("f_slot_" + i).GetComponent<FriendList_Obj>(); }
 	KeyValuePair<string, Dictionary<string, string>> LastPost() { return server.Requests.Last(); }

@@ -1,35 +1,17 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
+using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // The public calls and scripts that no scene of the game holds, reached as the Player reaches them (attach, call).
 public class PublicTests
 {
-	static readonly string Data = Path.Combine(Scenes.Root, "tests", "data", "public");
 	readonly List<string> log = new List<string>();
 
-	GameServer Boot(string data = null)
-	{
-		EngineHost.Reset();
-		EngineHost.Log = text => log.Add(text);
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-		GameServer server = GameServer.Start(data ?? Data);
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
-		return server;
-	}
+	GameServer Boot(string folder = "public") { return Game.Boot(folder, log.Add); }
 
 	[Fact]
 	public void GameStart_UseItem_Invite_PostTheirPages_AndTheParsedAnswersReachTheirReceivers()
@@ -111,7 +93,7 @@ public class PublicTests
 	public void DownLoadAssetBundle_FetchesBothBundlesFromTheAssetHost_ShowsTheLogo_ThenLoadsTestScene2()
 	{
 		GameServer server = Boot();
-		AssetHost assets = AssetHost.Start(Path.Combine(Data, "assets"));
+		AssetHost assets = AssetHost.Start(Data(Path.Combine("public", "assets")));
 		assets.Log = text => { };
 		try {
 			HostCommands.Attach("AssetTest", "DownLoadAssetBundle");
@@ -132,7 +114,7 @@ public class PublicTests
 	[Fact]
 	public void AnimationEvents_EndTheLuckyBonusLever_AndASlotSymbolsWinAnimation_WhenTheHostDeliversThem()
 	{
-		GameServer server = Boot(Path.Combine(Data, "anim"));
+		GameServer server = Boot(Path.Combine("public", "anim"));
 		try {
 			Click("MAIN_UI", "Click_GuestStart");
 			Click("BOTTOM", "touchBtnLuckyBonus");
@@ -162,17 +144,5 @@ public class PublicTests
 		} finally {
 			server.Stop();
 		}
-	}
-
-	static void Click(string objectName, string method)
-	{
-		Program.Click(objectName, method, null);
-		EngineHost.RunUntilIdle();
-	}
-
-	static void RunUntil(System.Func<bool> done, float maxSeconds = 30f)
-	{
-		for (float end = Time.time + maxSeconds; !done() && Time.time < end; ) EngineHost.Frame();
-		Assert.True(done());
 	}
 }

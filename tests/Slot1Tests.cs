@@ -1,55 +1,24 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
+using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // Slot machine 1 as the Player runs it: guest start, the lobby's slot 1, then the slot's buttons. Each test's server
 // answers come from tests/data/slot1/<case>/ (the machine's spin page is a folder of answers, one a spin).
 public class Slot1Tests
 {
-	static string Data(string folder) { return Path.Combine(Scenes.Root, "tests", "data", folder); }
-
 	static GameServer Enter(string slotCase, string start = "slot1")
 	{
-		EngineHost.Reset();
-		EngineHost.Log = text => { };
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-		GameServer server = GameServer.Start(Data(start));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
+		GameServer server = Boot(start);
 		Click("MAIN_UI", "Click_GuestStart");
 		server.DataDir = Data(Path.Combine("slot1", slotCase));
-		Program.Click("SLOT_list", "touchBtnSlot", "1");
-		RunUntil(() => Application.loadedLevelName == "GamePlay_Slot1");
-		EngineHost.Frame();
+		EnterSlot(1);
 		return server;
 	}
 
-	static void Click(string objectName, string method)
-	{
-		Program.Click(objectName, method, null);
-		EngineHost.RunUntilIdle();
-	}
-
-	static void RunUntil(Func<bool> done, float maxSeconds = 30f)
-	{
-		for (float end = Time.time + maxSeconds; !done() && Time.time < end; ) EngineHost.Frame();
-		Assert.True(done());
-	}
-
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
 	static GamePlay_SlotManager_1 Slot { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_1>(); } }
 	static List<string> Commands(GameServer server) { return server.Requests.Where(r => r.Key == "m_xml_reel_spin_1_nf").Select(r => r.Value["cmd"]).ToList(); }
 

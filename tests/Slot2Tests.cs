@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
-using c_gv = DorteRia.Global.GlobalVariable.c_gv;
+using static Game;
 
 // Slot machine 2 as the Player runs it: guest start, the lobby's slot choice, then the slot's buttons. The spin answers
 // come from tests/data/slot2/<case>/m_xml_reel_spin_2_nf/, one file a spin.
@@ -13,48 +12,24 @@ public class Slot2Tests : IDisposable
 {
 	GameServer server;
 
-	static string Data(string folder) { return Path.Combine(Scenes.Root, "tests", "data", "slot2", folder); }
-
 	static GamePlay_SlotManager_2 Slot { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_2>(); } }
 
 	// Boots, starts as a guest and enters slot 2 from the lobby, the slot's pages served from the case's folder.
 	void Enter(string spins)
 	{
-		EngineHost.Reset();
-		EngineHost.Log = text => { };
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-		server = GameServer.Start(Data(""));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
-		Program.Click("MAIN_UI", "Click_GuestStart", null);
-		EngineHost.RunUntilIdle();
-		server.DataDir = Data(spins);
-		Program.Click("SLOT_list", "touchBtnSlot", "2");
-		Until(() => Application.loadedLevelName == "GamePlay_Slot2");
-		EngineHost.Frame();
+		server = Boot("slot2");
+		Click("MAIN_UI", "Click_GuestStart");
+		server.DataDir = Data(Path.Combine("slot2", spins));
+		EnterSlot(2);
 		EngineHost.Frame();
 	}
 
 	public void Dispose() { if (server != null) server.Stop(); }
 
-	static void Until(Func<bool> done, float seconds = 30f)
-	{
-		for (float end = Time.time + seconds; !done(); EngineHost.Frame())
-			Assert.True(Time.time < end, "timed out");
-	}
-
 	static void Spin()
 	{
 		Program.Click("Reel_Set", "StartSlotSpin", null);
-		Until(() => Slot.isAllEnd);
+		RunUntil(() => Slot.isAllEnd);
 	}
 
 	List<Dictionary<string, string>> Spins() { lock (server.Requests) return server.Requests.Where(r => r.Key == "m_xml_reel_spin_2_nf").Select(r => r.Value).ToList(); }
@@ -88,10 +63,10 @@ public class Slot2Tests : IDisposable
 		Assert.False(Active("BT_Spin"));
 		Assert.Equal("1", Text("BT_FreeSpin_Count"));
 
-		Until(() => Slot.isResponse, 5f);
+		RunUntil(() => Slot.isResponse, 5f);
 		EngineHost.RunFor(4f);
 		Assert.Equal(-150f, LongWild(3).transform.localPosition.y, 0);
-		Until(() => Spins().Count == 2 && Slot.isAllEnd && Slot.SlotMode == GamePlayDatas.STATE_NORMAL, 40f);
+		RunUntil(() => Spins().Count == 2 && Slot.isAllEnd && Slot.SlotMode == GamePlayDatas.STATE_NORMAL, 40f);
 		Assert.Equal(new[] { "BONUSFREESPIN", "BONUSFREESPIN" }, Spins().Select(s => s["cmd"]));
 		Assert.Equal("200", Spins()[0]["bet"]);
 		Assert.Equal("800", Text("totalwin_txt"));
@@ -136,7 +111,7 @@ public class Slot2Tests : IDisposable
 
 		Program.Click("Reel_Set", "StartSlotSpin", null);
 		Assert.Equal("94,000", Text("num_chips_13chars"));
-		Until(() => Slot.isAllEnd);
+		RunUntil(() => Slot.isAllEnd);
 
 		Dictionary<string, string> form = Spins().Single();
 		Assert.Equal("SPIN", form["cmd"]);
@@ -150,7 +125,7 @@ public class Slot2Tests : IDisposable
 
 		EngineHost.RunFor(1f);
 		Assert.True(Active("Bigwin"));   // 75,000 on a 6,000 total bet: a big win (over 10 times)
-		Until(() => Text("total_amount") == "75,000", 10f);
+		RunUntil(() => Text("total_amount") == "75,000", 10f);
 		Assert.NotNull(Program.FindObject("1(Clone)"));
 		Assert.NotNull(Program.FindObject("2(Clone)"));
 		Assert.NotNull(Slot.Symbol_Idx[5].GetComponent<GamePlay_Symbol_2>().symbol_Anim);
@@ -177,10 +152,10 @@ public class Slot2Tests : IDisposable
 		EngineHost.RunFor(1.1f);
 		Assert.True(Active("BT_Auto"));
 		Assert.False(Active("BT_Spin"));
-		Until(() => Spins().Count == 3 && Slot.isResponse);
+		RunUntil(() => Spins().Count == 3 && Slot.isResponse);
 
 		Program.Click("Reel_Set", "StopAutoSpin", null);
-		Until(() => Slot.isAllEnd, 2f);   // at once: without the stop the last reel is told its symbols only after 2.25 s
+		RunUntil(() => Slot.isAllEnd, 2f);   // at once: without the stop the last reel is told its symbols only after 2.25 s
 		EngineHost.RunFor(3f);
 		Assert.Equal(3, Spins().Count);
 		Assert.True(Active("BT_Spin"));
@@ -194,24 +169,24 @@ public class Slot2Tests : IDisposable
 		Enter("free");
 
 		Spin();   // a scatter win: the win is shown, then the scatter popup
-		Until(() => Shown("Popup_BonusScatter"), 10f);
+		RunUntil(() => Shown("Popup_BonusScatter"), 10f);
 		Assert.Equal("x3", Text("scatter_Count_txt"));
-		Until(() => Shown("Popup_TotalWin"), 30f);
+		RunUntil(() => Shown("Popup_TotalWin"), 30f);
 		Assert.Equal(new[] { "SPIN", "FREESPIN", "FREESPIN" }, Spins().Select(s => s["cmd"]));
 		Assert.Equal("1,200", Text("totalwin_txt"));
-		Until(() => Slot.isAvailableSpin && !Shown("Popup_TotalWin"), 10f);
+		RunUntil(() => Slot.isAvailableSpin && !Shown("Popup_TotalWin"), 10f);
 		Assert.Equal(GamePlayDatas.STATE_NORMAL, Slot.SlotMode);
 		Assert.True(Active("BT_Spin"));
 
 		Spin();   // three bonus symbols: the bonus popup, then bonus spins in bonus mode
-		Until(() => Active("BonusMode_Set"), 10f);
+		RunUntil(() => Active("BonusMode_Set"), 10f);
 		Assert.Equal("x3", Text("bonus_Count_txt"));
-		Until(() => Shown("Popup_TotalWin"), 30f);
+		RunUntil(() => Shown("Popup_TotalWin"), 30f);
 		Assert.Equal(new[] { "SPIN", "BONUSFREESPIN", "BONUSFREESPIN" }, Spins().Skip(3).Select(s => s["cmd"]));
 		Assert.Equal("2,400", Text("totalwin_txt"));
 		Assert.Null(LongWild(2));
 		Assert.Equal("94,600", Text("num_chips_13chars"));
-		Until(() => Slot.isAvailableSpin && !Shown("Popup_TotalWin"), 10f);
+		RunUntil(() => Slot.isAvailableSpin && !Shown("Popup_TotalWin"), 10f);
 		Assert.False(Active("BonusMode_Set"));
 		Assert.True(Active("BT_Spin"));
 	}
@@ -224,11 +199,11 @@ public class Slot2Tests : IDisposable
 		Spin();
 		Assert.Equal("4", Text("num_slot_info"));
 		Assert.Equal("2", Text("txt_user_info"));
-		Until(() => Shown("Popup_LevelUp"), 10f);
+		RunUntil(() => Shown("Popup_LevelUp"), 10f);
 		Assert.Equal("4", Text("level_txt"));
 		Assert.Equal("+4 Lucky Bonus", Text("reward_spin_txt"));
 		Assert.Equal("4000 Bonus Chips", Text("reward_chip_txt"));
-		Until(() => GameObject.Find("Popup_UserLevelUp").transform.position.x == 8f, 5f);
+		RunUntil(() => GameObject.Find("Popup_UserLevelUp").transform.position.x == 8f, 5f);
 		Assert.Equal("4000 Chips Bonus", Text("rewardChip"));
 
 		EngineHost.RunFor(8f);
@@ -290,10 +265,10 @@ public class Slot2Tests : IDisposable
 		Assert.Equal("19", Slot.stunWildSymbol.GetComponent<tk2dSprite>().CurrentSprite.name);
 		Assert.Equal("94,000", Text("num_chips_13chars"));
 
-		Until(() => Spins().Count == 2 && !Slot.isAllEnd, 3f);
+		RunUntil(() => Spins().Count == 2 && !Slot.isAllEnd, 3f);
 		Assert.Equal("94,000", Text("num_chips_13chars"));
 		Assert.True(Slot.stunWildArray[0].activeSelf);
-		Until(() => Slot.isAllEnd);
+		RunUntil(() => Slot.isAllEnd);
 		Assert.Equal("SPIN", Spins()[1]["cmd"]);
 		Assert.Null(Slot.stunWildArray);
 		Assert.Equal("4,800", Text("winText"));
@@ -306,16 +281,16 @@ public class Slot2Tests : IDisposable
 		Enter("jackpot");
 
 		Spin();
-		Until(() => Shown("Popup_Jackpot_Slot2"), 2f);
+		RunUntil(() => Shown("Popup_Jackpot_Slot2"), 2f);
 		EngineHost.RunFor(3f);
 		Assert.Equal("2", server.Requests.Last(r => r.Key == "m_xml_receipt_jackpot").Value["mid"]);
 		Assert.NotEqual("$ 0", Text("jackpot_amount"));
 
-		Until(() => Shown("Popup_TotalWin"), 20f);
+		RunUntil(() => Shown("Popup_TotalWin"), 20f);
 		Assert.Equal("300,000", Text("totalwin_txt"));
 		Assert.Equal("394,000", Text("num_chips_13chars"));
 		Assert.False(Shown("Popup_Jackpot_Slot2"));
-		Until(() => !Slot.isJackPot, 10f);
+		RunUntil(() => !Slot.isJackPot, 10f);
 		Assert.Equal("300,000", Text("winText"));
 	}
 }

@@ -1,10 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
+using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // Slot machine 3 as the Player runs it: guest start, the lobby's slot choice, then the machine's buttons, each with
@@ -15,42 +14,15 @@ public class Slot3Tests
 
 	GameServer Enter(string folder)
 	{
-		EngineHost.Reset();
-		EngineHost.Log = text => { };
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-		server = GameServer.Start(Path.Combine(Scenes.Root, "tests", "data", "slot3", folder));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		EngineHost.ResourcesRoot = Path.Combine(Scenes.Root, "src", "Assets", "Resources");
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
+		server = Boot(Path.Combine("slot3", folder));
 		Click("MAIN_UI", "Click_GuestStart");
 		Program.Click("SLOT_list", "touchBtnSlot", "3");
-		Until(() => GameObject.Find("Reel_Set") != null && Machine.Symbol_Idx[14] != null);
+		FramesUntil(() => GameObject.Find("Reel_Set") != null && Machine.Symbol_Idx[14] != null);
 		return server;
-	}
-
-	static void Click(string objectName, string method)
-	{
-		Program.Click(objectName, method, null);
-		EngineHost.RunUntilIdle();
-	}
-
-	static void Until(Func<bool> done)
-	{
-		for (int i = 0; i < 3000 && !done(); i++) EngineHost.Frame();
-		Assert.True(done());
 	}
 
 	static GamePlay_SlotManager_3 Machine { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_3>(); } }
 	static GamePlay_ReelManager_3 Reel(int n) { return GameObject.Find("Reel_" + n).GetComponent<GamePlay_ReelManager_3>(); }
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
 	static string Sprite(int cell) { return Machine.Symbol_Idx[cell].GetComponent<tk2dSprite>().CurrentSprite.name; }
 	List<string> Commands() { return server.Requests.Where(r => r.Key == "m_xml_reel_spin_3_nf").Select(r => r.Value["cmd"]).ToList(); }
 
@@ -62,13 +34,13 @@ public class Slot3Tests
 			Assert.Equal(3, GamePlayDatas.machineID);
 			Assert.All(Enumerable.Range(0, 15), cell => Assert.InRange(int.Parse(Sprite(cell)), 29, 42));
 			// the wild saved on cell 14 (reel 5, bottom row) comes back there and moves one reel left with the resumed spin
-			Until(() => Reel(4).wildsymbol_3 != null);
+			FramesUntil(() => Reel(4).wildsymbol_3 != null);
 			GameObject wild = Reel(4).wildsymbol_3;
 			Assert.Equal(Machine.Symbol_Idx[14].transform.position.x, wild.transform.position.x, 1);
 			Assert.Equal(GamePlayDatas.STATE_BONUS, Machine.SlotMode);
 			Assert.True(Machine.BonusMode_Set.activeSelf);
 
-			Until(() => Machine.isAllEnd);
+			FramesUntil(() => Machine.isAllEnd);
 			Assert.Equal("32", Sprite(13));
 			Assert.Equal(Reel(4).transform.position.x, wild.transform.position.x, 1);
 			Assert.Same(wild, Reel(4).wildsymbol_3);
@@ -134,7 +106,7 @@ public class Slot3Tests
 			Assert.Equal("30", server.Requests.Last().Value["lineCount"]);
 
 			Program.Click("Reel_Set", "StartSlotSpin", null);
-			Until(() => Machine.isAllEnd);
+			FramesUntil(() => Machine.isAllEnd);
 			EngineHost.RunFor(2f);
 			Assert.Equal("38", Sprite(5));
 			Assert.Equal("1,500", Text("winText"));
@@ -159,20 +131,20 @@ public class Slot3Tests
 		Enter("auto");
 		try {
 			Program.Click("Reel_Set", "StartSlotSpin", null);
-			Until(() => Machine.isResponse);
+			FramesUntil(() => Machine.isResponse);
 			Assert.DoesNotContain(Machine.Reel_Item, reel => reel.isResponse);
 			Program.Click("Reel_Set", "StopSlotSpin", null);
 			Assert.All(Machine.Reel_Item, reel => Assert.True(reel.isResponse));   // every reel stops at once
-			Until(() => Machine.isAllEnd);
+			FramesUntil(() => Machine.isAllEnd);
 			Assert.NotNull(GameObject.Find("BT_Spin"));
 
 			Program.Click("Reel_Set", "SwitchAutoSpin", null);
 			EngineHost.RunFor(1.2f);
 			Assert.True(Machine.isAutoSpin);
 			Assert.NotNull(GameObject.Find("BT_Auto"));
-			Until(() => Commands().Count >= 3);   // the manual spin and two auto spins, no click between
+			FramesUntil(() => Commands().Count >= 3);   // the manual spin and two auto spins, no click between
 
-			Until(() => Machine.isResponse);
+			FramesUntil(() => Machine.isResponse);
 			int atStop = Commands().Count;
 			Program.Click("Reel_Set", "StopAutoSpin", null);
 			EngineHost.RunUntilIdle();
@@ -191,20 +163,20 @@ public class Slot3Tests
 		try {
 			// a winning spin with three scatters: the popup, three free spins, the total win, normal mode again
 			Program.Click("Reel_Set", "StartSlotSpin", null);
-			Until(() => Machine.popup_BonusScatter.scatter_Count_txt.text == "x3");
-			Until(() => Machine.popup_TotalWin.totalwin_txt.text == "2,400");
+			FramesUntil(() => Machine.popup_BonusScatter.scatter_Count_txt.text == "x3");
+			FramesUntil(() => Machine.popup_TotalWin.totalwin_txt.text == "2,400");
 			Assert.Equal(new[] { "SPIN", "FREESPIN", "FREESPIN", "FREESPIN" }, Commands());
 			EngineHost.RunFor(8f);
 			Assert.Equal(GamePlayDatas.STATE_NORMAL, Machine.SlotMode);
 
 			// three bonus symbols: bonus spins; the wild that lands on reel 5 moves a reel left each spin
 			Program.Click("Reel_Set", "StartSlotSpin", null);
-			Until(() => Reel(5).wildsymbol_1 != null);
+			FramesUntil(() => Reel(5).wildsymbol_1 != null);
 			GameObject wild = Reel(5).wildsymbol_1;
 			Assert.True(Machine.BonusMode_Set.activeSelf);
-			Until(() => Reel(4).wildsymbol_1 == wild);
-			Until(() => Reel(3).wildsymbol_1 == wild);
-			Until(() => Machine.popup_TotalWin.totalwin_txt.text == "3,000");
+			FramesUntil(() => Reel(4).wildsymbol_1 == wild);
+			FramesUntil(() => Reel(3).wildsymbol_1 == wild);
+			FramesUntil(() => Machine.popup_TotalWin.totalwin_txt.text == "3,000");
 			EngineHost.RunFor(8f);
 			Assert.Equal(new[] { "BONUSFREESPIN", "BONUSFREESPIN", "BONUSFREESPIN" }, Commands().Skip(5));
 			Assert.False(wild.activeSelf);
@@ -220,7 +192,7 @@ public class Slot3Tests
 		Enter("levelup");
 		try {
 			Program.Click("Reel_Set", "StartSlotSpin", null);
-			Until(() => Machine.gamePlay_EffectManager_3.Bigwin.activeSelf);
+			FramesUntil(() => Machine.gamePlay_EffectManager_3.Bigwin.activeSelf);
 			EngineHost.RunUntilIdle();
 			Assert.Equal("36,000", Machine.gamePlay_EffectManager_3.total_amount.text);
 			Assert.Equal("2", Text("level_txt"));
@@ -256,7 +228,7 @@ public class Slot3Tests
 		try {
 			Program.Click("Reel_Set", "StartSlotSpin", null);
 			GamePlay_EffectManager_3 effect = GameObject.Find("GamePlay_EffectManager").GetComponent<GamePlay_EffectManager_3>();
-			Until(() => effect.changeWild_List != null);
+			FramesUntil(() => effect.changeWild_List != null);
 			EngineHost.RunFor(1f);
 			Assert.Equal(7, Machine.ChangedSymbol_Idx);
 			int[] targets = { 0, 4, 11 };   // the 34, 36 and 35

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
-using c_gv = DorteRia.Global.GlobalVariable.c_gv;
+using static Game;
 
 // Slot machine 4 as the Player runs it: a guest enters it from the lobby, then plays its buttons against the server
 // stand-in's answers in tests/data/slot4/<case>/.
@@ -15,21 +14,7 @@ public class Slot4Tests
 
 	void Enter(string folder)
 	{
-		EngineHost.Reset();
-		EngineHost.Log = text => log.Add(text);
-		EngineHost.ResourcesRoot = Path.Combine(Scenes.Root, "src", "Assets", "Resources");
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-		server = GameServer.Start(Path.Combine(Scenes.Root, "tests", "data", "slot4", folder));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		FramesUntil(() => GameObject.Find("MAIN_UI") != null);
+		server = Boot(Path.Combine("slot4", folder), log.Add);
 		Click("MAIN_UI", "Click_GuestStart");
 		FramesUntil(() => GameObject.Find("SLOT_list") != null);
 		Program.Click("SLOT_list", "touchBtnSlot", "4");
@@ -37,22 +22,7 @@ public class Slot4Tests
 		EngineHost.RunUntilIdle();
 	}
 
-	static void Click(string objectName, string method)
-	{
-		Program.Click(objectName, method, null);
-		EngineHost.RunUntilIdle();
-	}
-
-	static void FramesUntil(System.Func<bool> done)
-	{
-		for (int i = 0; i < 3000 && !done(); i++) EngineHost.Frame();
-		Assert.True(done());
-	}
-
 	static GamePlay_SlotManager_4 Manager { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_4>(); } }
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
-	static string Sprite(GameObject symbol) { return symbol.GetComponent<tk2dSprite>().CurrentSprite.name; }
 	List<Dictionary<string, string>> Spins { get { return server.Requests.Where(r => r.Key == "m_xml_reel_spin_4_nf").Select(r => r.Value).ToList(); } }
 	void NoErrors() { Assert.Equal("", string.Join("\n", log.Where(l => l.StartsWith("Error") || l.Contains("Exception")))); }
 

@@ -1,62 +1,30 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
+using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // Slot machines 5 and 6 as the Player runs them: guest start, the lobby's slot choice (L13), then the slot's buttons.
 // Each test's server answers come from tests/data/slot56/<case>/ (the spin page is a folder of answers, one a spin).
 public class Slot56Tests
 {
-	static string Data(string folder) { return Path.Combine(Scenes.Root, "tests", "data", folder); }
-
 	static GameServer Enter(int slot, string slotCase)
 	{
-		EngineHost.Reset();
-		EngineHost.Log = text => { };
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-		GameServer server = GameServer.Start(Data("slot56"));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
+		GameServer server = Boot("slot56");
 		Click("MAIN_UI", "Click_GuestStart");
 		server.DataDir = Data(Path.Combine("slot56", slotCase));
-		Program.Click("SLOT_list", "touchBtnSlot", slot.ToString());
-		RunUntil(() => Application.loadedLevelName == "GamePlay_Slot" + slot);
-		EngineHost.Frame();
+		EnterSlot(slot);
 		return server;
 	}
 
-	static void Click(string objectName, string method)
-	{
-		Program.Click(objectName, method, null);
-		EngineHost.RunUntilIdle();
-	}
-
-	static void RunUntil(Func<bool> done, float maxSeconds = 30f)
-	{
-		for (float end = Time.time + maxSeconds; !done() && Time.time < end; ) EngineHost.Frame();
-		Assert.True(done());
-	}
-
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
 	static GamePlay_SlotManager_5 Slot5 { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_5>(); } }
 	static GamePlay_SlotManager_6 Slot6 { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_6>(); } }
 	static GamePlay_ReelManager_5 Reel5(int n) { return GameObject.Find("Reel_" + n).GetComponent<GamePlay_ReelManager_5>(); }
 	static GamePlay_ReelManager_6 Reel6(int n) { return GameObject.Find("Reel_" + n).GetComponent<GamePlay_ReelManager_6>(); }
 	static List<string> Spins(GameServer server, int slot) { return server.Requests.Where(r => r.Key == "m_xml_reel_spin_" + slot + "_nf").Select(r => r.Value["cmd"]).ToList(); }
-	static string Sprite(GameObject symbol) { return symbol.GetComponent<tk2dSprite>().CurrentSprite.name; }
 	// The popup is on screen while it sits at y 0 (it parks at -1500).
 	static bool Up(string popup) { return GameObject.Find(popup).transform.position.y > -1000f; }
 

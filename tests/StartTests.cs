@@ -1,59 +1,19 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DorteRia.Networks;
 using UnityEngine;
 using Xunit;
+using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // The start as the Player runs it: boot, version check, guest start into the lobby, the top bar, a failed request.
 public class StartTests
 {
-	static string Data(string folder) { return Path.Combine(Scenes.Root, "tests", "data", folder); }
-
-	static GameServer Serve(string folder)
-	{
-		GameServer server = GameServer.Start(Data(folder));
-		server.Log = text => { };
-		StaticSet.SERVER_URL = server.Url;
-		return server;
-	}
-
-	static void Boot()
-	{
-		Scenes.RegisterAll();
-		Scenes.BuildBoot();
-		EngineHost.RunUntilIdle();
-	}
-
-	static void Reset()
-	{
-		EngineHost.Reset();
-		EngineHost.Log = text => { };
-		FB.Logout();
-		c_facebook.s_userAccessToken = null;
-		c_gv.bLogin = false;
-		c_gv.myInfo = null;
-		c_gv.bParsingEnd = false;
-		StaticSet.CurrentSceneName = string.Empty;
-	}
-
-	static void Click(string objectName, string method)
-	{
-		Program.Click(objectName, method, null);
-		EngineHost.RunUntilIdle();
-	}
-
-	static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
-
 	[Fact]
 	public void B1_Boot_SetsUpAndMovesToMainScene()
 	{
-		Reset();
-		GameServer server = Serve("start");
+		GameServer server = Boot("start");
 		try {
-			Boot();
-
 			Assert.Equal("MainScene", Application.loadedLevelName);
 			Assert.Equal("MainScene", StaticSet.CurrentSceneName);
 			Assert.Equal(1, c_gv.iGameState);
@@ -73,11 +33,8 @@ public class StartTests
 	[Fact]
 	public void B2_NewVersion_ShowsUpdatePopup_CloseShowsTheStartButtons()
 	{
-		Reset();
-		GameServer server = Serve("update");
+		GameServer server = Boot("update");
 		try {
-			Boot();
-
 			Assert.Equal("m_xml_version", server.Requests.Single().Key);
 			Assert.Null(GameObject.Find("btn_guest_start"));
 			Assert.False(GameObject.Find("WebClient").GetComponent<WebClient>().UI_Loading.activeSelf);
@@ -99,10 +56,8 @@ public class StartTests
 	[Fact]
 	public void B3_GuestStart_FillsMyInfoAndMovesToTheLobby()
 	{
-		Reset();
-		GameServer server = Serve("start");
+		GameServer server = Boot("start");
 		try {
-			Boot();
 			Click("MAIN_UI", "Click_GuestStart");
 
 			KeyValuePair<string, Dictionary<string, string>> post = server.Requests.Last();
@@ -127,10 +82,8 @@ public class StartTests
 	[Fact]
 	public void L1_TopBar_ShowsLevelGaugeAndChips()
 	{
-		Reset();
-		GameServer server = Serve("start");
+		GameServer server = Boot("start");
 		try {
-			Boot();
 			Click("MAIN_UI", "Click_GuestStart");
 
 			Assert.Equal("2", Text("txt_user_info"));
@@ -147,7 +100,7 @@ public class StartTests
 		Reset();
 		GameServer gone = Serve("start");
 		gone.Stop();
-		Boot();
+		BootScenes();
 
 		Assert.Equal("MainScene", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("Popup_Refresh(Clone)"));
