@@ -111,7 +111,7 @@ public class PublicTests
 	public void DownLoadAssetBundle_FetchesBothBundlesFromTheAssetHost_ShowsTheLogo_ThenLoadsTestScene2()
 	{
 		GameServer server = Boot();
-		AssetHost assets = AssetHost.Start(Path.Combine(Data, "assets"));
+		GameServer assets = AssetHost.Start(Path.Combine(Data, "assets"));
 		assets.Log = text => { };
 		try {
 			HostCommands.Attach("AssetTest", "DownLoadAssetBundle");
@@ -120,7 +120,7 @@ public class PublicTests
 
 			EngineHost.RunUntilIdle();
 			Assert.Equal("TestScene2", Application.loadedLevelName);
-			Assert.Equal(new[] { "bundles/UnityLogo_1.unity3d", "bundles/TestScene2_bundles.unity3d" }, assets.Requests);
+			Assert.Equal(new[] { "bundles/UnityLogo_1.unity3d", "bundles/TestScene2_bundles.unity3d" }, assets.Requests.Select(r => r.Key));
 			Assert.Null(GameObject.Find("AssetTest"));
 			Assert.NotNull(GameObject.Find("WebClient"));
 		} finally {

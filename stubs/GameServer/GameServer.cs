@@ -1,7 +1,8 @@
 // Stand-in for the ACECASINO game server (not rebuilt): an HTTP server on loopback that answers each POST to
 // /<page>.php with the XML file <data>/<page>.xml, or, where <data>/<page>/ is a folder, with its files in name
 // order, one a POST, over again from the first after the last. The answer is gzipped when the form says zip=1.
-// A page with no file answers 404. Each page asked is logged with its form.
+// A page with no file answers 404. A GET of /<path> answers the file <data>/<path> as it is (404 when there is none):
+// so the Player's asset host serves its bundles. Each page or path asked is logged (with its form) and kept in Requests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,6 +17,7 @@ public class GameServer
 {
 	public string Url;
 	public string DataDir;
+	public string Name = "server";   // the log lines' prefix
 	public Action<string> Log = Console.WriteLine;
 	public List<KeyValuePair<string, Dictionary<string, string>>> Requests = new List<KeyValuePair<string, Dictionary<string, string>>>();
 
@@ -62,13 +64,27 @@ public class GameServer
 			try {
 				Answer(context);
 			} catch (Exception e) {
-				Log("server: " + e.Message);
+				Log(Name + ": " + e.Message);
 			}
 		}
 	}
 
 	void Answer(HttpListenerContext context)
 	{
+		if (context.Request.HttpMethod == "GET") {
+			string path = Uri.UnescapeDataString(context.Request.Url.AbsolutePath).TrimStart('/');
+			lock (Requests) Requests.Add(new KeyValuePair<string, Dictionary<string, string>>(path, new Dictionary<string, string>()));
+			Log(Name + ": GET " + path);
+			string asked = Path.GetFullPath(Path.Combine(DataDir, path));
+			if (!asked.StartsWith(Path.GetFullPath(DataDir)) || !File.Exists(asked)) {
+				context.Response.StatusCode = 404;
+			} else {
+				byte[] bytes = File.ReadAllBytes(asked);
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			}
+			context.Response.Close();
+			return;
+		}
 		string page = context.Request.Url.AbsolutePath.Trim('/');
 		if (page.EndsWith(".php")) page = page.Substring(0, page.Length - 4);
 		string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
@@ -78,7 +94,7 @@ public class GameServer
 			form[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";
 		}
 		lock (Requests) Requests.Add(new KeyValuePair<string, Dictionary<string, string>>(page, form));
-		Log("server: " + page + " " + string.Join(" ", form.Select(kv => kv.Key + "=" + kv.Value)));
+		Log(Name + ": " + page + " " + string.Join(" ", form.Select(kv => kv.Key + "=" + kv.Value)));
 
 		string file = FileFor(page);
 		if (file == null) {

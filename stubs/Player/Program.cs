@@ -31,7 +31,7 @@ public static class Program
 		EngineHost.Log = text => Console.WriteLine("log: " + text);
 		EngineHost.SceneLoaded = name => Console.WriteLine("scene: " + name);
 		Console.WriteLine("server: " + server.Url + " on " + data);
-		AssetHost assets = AssetHost.Start(Path.Combine(root, "stubs", "Player", "assets"));
+		GameServer assets = AssetHost.Start(Path.Combine(root, "stubs", "Player", "assets"));
 		Console.WriteLine("assets: " + AssetHost.Address + " -> " + assets.Url);
 
 		Scenes.RegisterAll();

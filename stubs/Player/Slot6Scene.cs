@@ -33,30 +33,29 @@ public static class Slot6Scene
 		};
 
 		Scenes scene = new Scenes();
-		Slot5Scene.TopBar(scene);
+		scene.TopBar();
 		// The bet and line buttons send betPlus/betMinus/betMax/linePlus/lineMinus/MoveToLobby to this object.
 		scene.Make("GamePlay_UIManager", null, typeof(GamePlay_UIManager_6));
 		scene.Make("GamePlay_EffectManager", null, typeof(GamePlay_EffectManager_6));
 
 		// The spin, stop and auto buttons send StartSlotSpin/StopSlotSpin/SwitchAutoSpin/destroySwitchAutoSpin/StopAutoSpin to Reel_Set.
-		GameObject reelSet = Slot5Scene.Reels(scene, typeof(GamePlay_SlotManager_6), typeof(GamePlay_ReelManager_6), Symbol, LongWild, Short);
+		GameObject reelSet = scene.Reels(typeof(GamePlay_SlotManager_6), typeof(GamePlay_ReelManager_6), Symbol, LongWild, Short);
 		GamePlay_SlotManager_6 slot = reelSet.GetComponent<GamePlay_SlotManager_6>();
 		GameObject ui = scene.Make("UI", null);
-		slot.BT_Spin = scene.Make("BT_Spin", ui, typeof(tk2dUIItem)).GetComponent<tk2dUIItem>();
-		slot.BT_Stop = scene.MakeHidden("BT_Stop", ui, typeof(tk2dUIItem)).GetComponent<tk2dUIItem>();
-		slot.BT_Auto = scene.MakeHidden("BT_Auto", ui, typeof(tk2dUIItem)).GetComponent<tk2dUIItem>();
+		slot.BT_Spin = scene.Button("BT_Spin", ui, false);
+		slot.BT_Stop = scene.Button("BT_Stop", ui, true);
+		slot.BT_Auto = scene.Button("BT_Auto", ui, true);
 		slot.BT_FreeSpin = scene.MakeHidden("BT_FreeSpin", ui);
-		slot.BT_FreeSpin_Count = scene.Make("BT_FreeSpin_Count", slot.BT_FreeSpin, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+		slot.BT_FreeSpin_Count = scene.Text("BT_FreeSpin_Count", slot.BT_FreeSpin);
 		slot.reelEffect = Slot5Scene.ReelEffect(scene, ui);
-		Slot5Scene.Popups(scene);
+		scene.LoweredPopups();
 		scene.Finish();
 
 		// Held empty in the scene (filled at run time); wire-by-type gave them blanks.
-		slot.stunWildSymbol = Slot5Scene.None(slot.stunWildSymbol);
+		slot.stunWildSymbol = Scenes.Unset(slot.stunWildSymbol);
 		foreach (GamePlay_ReelManager_6 reel in reelSet.GetComponentsInChildren<GamePlay_ReelManager_6>()) {
-			reel.longsymbol = Slot5Scene.None(reel.longsymbol);
-			if (reel.longsymbol_Effect != null) Slot5Scene.None(reel.longsymbol_Effect.gameObject);
-			reel.longsymbol_Effect = null;
+			reel.longsymbol = Scenes.Unset(reel.longsymbol);
+			reel.longsymbol_Effect = Scenes.Unset(reel.longsymbol_Effect);
 		}
 	}
 }
