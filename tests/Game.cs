@@ -33,6 +33,7 @@ public static class Game
 		GameServer server = GameServer.Start(Data(folder));
 		server.Log = text => { };
 		StaticSet.SERVER_URL = server.Url;
+		EngineHost.UrlRewrites["https://graph.facebook.com/"] = server.Url; // profile pictures: none here (404), the game goes on without
 		return server;
 	}
 

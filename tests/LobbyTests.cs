@@ -29,7 +29,7 @@ public class LobbyTests
 
 	static string Countdown() { return Text("num_h") + ":" + Text("num_m") + ":" + Text("num_s"); }
 	static FriendList_Obj Cell(int i) { return GameObject.Find("f_slot_" + i).GetComponent<FriendList_Obj>(); }
-	KeyValuePair<string, Dictionary<string, string>> LastPost() { return server.Requests.Last(); }
+	KeyValuePair<string, Dictionary<string, string>> LastPost() { return server.Requests.Last(r => !r.Key.EndsWith("/picture")); }
 
 	[Fact]
 	public void L2_HourlyBonus_CountsDown_ThenThePlayerCollectsIt()

@@ -27,6 +27,7 @@ public static class Program
 		GameServer server = GameServer.Start(data);
 		server.Log = Console.WriteLine;
 		StaticSet.SERVER_URL = server.Url;
+		EngineHost.UrlRewrites["https://graph.facebook.com/"] = server.Url; // profile pictures: none here (404), the game goes on without
 		EngineHost.ResourcesRoot = Path.Combine(root, "src", "Assets", "Resources");
 		EngineHost.Log = text => Console.WriteLine("log: " + text);
 		EngineHost.SceneLoaded = name => Console.WriteLine("scene: " + name);
