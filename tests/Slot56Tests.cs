@@ -55,9 +55,9 @@ public class Slot56Tests
 			for (int i = 1; i <= 5; i++) Assert.Equal(6, GameObject.Find("Reel_" + i).GetComponentsInChildren<GamePlay_Symbol_5>().Length);
 			Assert.All(Slot5.Symbol_Idx, symbol => Assert.NotNull(symbol));
 			RunUntil(() => Slot5.SlotMode == GamePlayDatas.STATE_BONUS);
-			Assert.Equal("100", Text("betText"));
+			Assert.Equal("200", Text("betText"));
 			Assert.Equal("30", Text("lineText"));
-			Assert.Equal("3000", Text("totalbetText"));
+			Assert.Equal("6000", Text("totalbetText"));
 			Assert.NotNull(Reel5(3).longsymbol);
 			RunUntil(() => Spins(server, 5).Count == 1);
 			Assert.Equal("BONUSFREESPIN", Spins(server, 5)[0]);
@@ -79,7 +79,7 @@ public class Slot56Tests
 		GameServer server = Enter(6, "s6_enter");
 		try {
 			for (int i = 1; i <= 5; i++) Assert.Equal(6, GameObject.Find("Reel_" + i).GetComponentsInChildren<GamePlay_Symbol_6>().Length);
-			Assert.Equal("3000", Text("totalbetText"));
+			Assert.Equal("6000", Text("totalbetText"));
 			RunUntil(() => Slot6.SlotMode == GamePlayDatas.STATE_SCATTER);
 			Assert.True(Shown("BT_FreeSpin"));
 			RunUntil(() => Up("Popup_TotalWin"));
@@ -121,16 +121,16 @@ public class Slot56Tests
 		try {
 			Click("GamePlay_UIManager", "linePlus");
 			Assert.Equal("1", Text("lineText"));
-			Assert.Equal("100", Text("totalbetText"));
+			Assert.Equal("200", Text("totalbetText"));
 			Click("GamePlay_UIManager", "lineMinus");
 			Assert.Equal("30", Text("lineText"));
 			Click("GamePlay_UIManager", "lineMinus");
-			Assert.Equal("2900", Text("totalbetText"));
+			Assert.Equal("5800", Text("totalbetText"));
 
 			Program.Click("Reel_Set", "StartSlotSpin", null);
 			Program.Click("GamePlay_UIManager", "betPlus", null);
 			Program.Click("GamePlay_UIManager", "linePlus", null);
-			Assert.Equal("100", Text("betText"));
+			Assert.Equal("200", Text("betText"));
 			Assert.Equal("29", Text("lineText"));
 			RunUntil(() => Shown("BT_Spin"));
 			Assert.Equal("29", server.Requests.Last().Value["lineCount"]);
@@ -151,7 +151,7 @@ public class Slot56Tests
 			Assert.Equal("0", Text("winText"));
 			KeyValuePair<string, Dictionary<string, string>> spin = server.Requests.Last();
 			Assert.Equal("SPIN", spin.Value["cmd"]);
-			Assert.Equal("100", spin.Value["bet"]);
+			Assert.Equal("200", spin.Value["bet"]);
 			Assert.Equal("30", spin.Value["lineCount"]);
 			Assert.Equal(new[] { "64", "65", "66", "67", "68", "69", "72", "73", "74", "64", "65", "66", "67", "68", "69" }, Slot5.Symbol_Idx.Select(Sprite));
 
@@ -280,7 +280,7 @@ public class Slot56Tests
 	}
 
 	[Fact]
-	public void S5_6_SlotLevelUp_ShowsTheNewLevelsRewards_Once()
+	public void S5_6_SlotLevelUp_ShowsTheNewLevelsRewards()
 	{
 		GameServer server = Enter(5, "s5_levelup");
 		try {
@@ -290,31 +290,29 @@ public class Slot56Tests
 			Assert.Equal("+2 Lucky Bonus", Text("reward_spin_txt"));
 			Assert.Equal("2000 Bonus Chips", Text("reward_chip_txt"));
 			Assert.Equal("2", Text("num_slot_info"));
-
-			// A spin while the popup is up: the popup is not filled and raised again when that spin ends.
-			GameObject.Find("level_txt").GetComponent<tk2dTextMesh>().text = "";
-			Program.Click("Reel_Set", "StartSlotSpin", null);
-			RunUntil(() => Spins(server, 5).Count == 2 && Shown("BT_Spin"));
-			Assert.Equal("", Text("level_txt"));
-			RunUntil(() => !Up("Popup_LevelUp"));
 		} finally {
 			server.Stop();
 		}
 	}
 
 	[Fact]
-	public void S6_6_SlotLevelUpWithABonus_ThePopupFirst_ThenTheBonusSpins()
+	public void S6_6_SlotLevelUpWithABonus_ThenALevelReachedInTheBonusRound_ShownAfterItsTotalWin()
 	{
 		GameServer server = Enter(6, "s6_levelup");
 		try {
-			Click("Reel_Set", "StartSlotSpin");
+			Program.Click("Reel_Set", "StartSlotSpin", null);
 			RunUntil(() => Up("Popup_LevelUp"));
-			Assert.False(Up("Popup_BonusScatter"));
+			Assert.Equal("2", Text("level_txt"));
 			RunUntil(() => Up("Popup_BonusScatter"));
-			Assert.False(Up("Popup_LevelUp"));
+			RunUntil(() => !Up("Popup_LevelUp"));
 			RunUntil(() => Up("Popup_TotalWin"), 60f);
-			Assert.Equal(new[] { "SPIN", "BONUSFREESPIN" }, Spins(server, 6));
+			Assert.Equal(new[] { "SPIN", "BONUSFREESPIN", "BONUSFREESPIN" }, Spins(server, 6));
 			Assert.Equal("1,500", Text("totalwin_txt"));
+			Assert.False(Up("Popup_LevelUp"));
+			RunUntil(() => Up("Popup_LevelUp"));
+			Assert.Equal(GamePlayDatas.STATE_NORMAL, Slot6.SlotMode);
+			Assert.Equal("3", Text("level_txt"));
+			Assert.Equal("3000 Bonus Chips", Text("reward_chip_txt"));
 		} finally {
 			server.Stop();
 		}

@@ -17,7 +17,10 @@ public static class Slot4Scene
 		RegisterPrefabs();
 		Scenes scene = new Scenes();
 
-		// The reel set first: the popups look it up when they wake.
+		// Woken before Reel_Set: its Start sets the bet that a resumed free spin asks with.
+		scene.Make("GamePlay_UIManager", null, typeof(GamePlay_UIManager_4));
+
+		// The reel set before the popups: they look it up when they wake.
 		GameObject symbol = SymbolPrefab();
 		GameObject reelSet = scene.Make("Reel_Set", null, typeof(GamePlay_SlotManager_4));
 		GamePlay_SlotManager_4 manager = reelSet.GetComponent<GamePlay_SlotManager_4>();
@@ -52,8 +55,7 @@ public static class Slot4Scene
 		// The top bar of a slot, with the option button.
 		scene.Make("btn_option", scene.TopBar(), typeof(tk2dUIItem));
 
-		// The bet panel (its texts are wired by field name) and the buttons.
-		scene.Make("GamePlay_UIManager", null, typeof(GamePlay_UIManager_4));
+		// The buttons (the bet panel's texts are wired by field name).
 		GameObject buttons = scene.Make("GamePlay_Buttons", null);
 		manager.BT_Spin = scene.Button("BT_Spin", buttons, false);
 		manager.BT_Stop = scene.Button("BT_Stop", buttons, true);

@@ -126,10 +126,6 @@ private string totalwin = string.Empty;
 				GameObject.Find("FacebookManager").GetComponent<FacebookManager>().Feed_Slot_TotalWin(totalwin, global::StaticSet.SLOT3_NAME);
 			}else if(GamePlayDatas.machineID == 4){
 				GameObject.Find("FacebookManager").GetComponent<FacebookManager>().Feed_Slot_TotalWin(totalwin, global::StaticSet.SLOT4_NAME);
-			}else if(GamePlayDatas.machineID == 5){
-				GameObject.Find("FacebookManager").GetComponent<FacebookManager>().Feed_Slot_TotalWin(totalwin, global::StaticSet.SLOT5_NAME);
-			}else if(GamePlayDatas.machineID == 6){
-				GameObject.Find("FacebookManager").GetComponent<FacebookManager>().Feed_Slot_TotalWin(totalwin, global::StaticSet.SLOT6_NAME);
 			}
 		}
 		

@@ -166,9 +166,17 @@ public class Popup_BonusScatter : MonoBehaviour
 				gamePlay_SlotManager_4.SetScatterMode ();
 			}
 		} else if (GamePlayDatas.machineID == 5) {
-			if (PopupMode == 1) gamePlay_SlotManager_5.SetBonusMode (); else gamePlay_SlotManager_5.SetScatterMode ();
+			if (PopupMode == 1) {
+				gamePlay_SlotManager_5.SetBonusMode ();
+			} else if (PopupMode == 2) {
+				gamePlay_SlotManager_5.SetScatterMode ();
+			}
 		} else if (GamePlayDatas.machineID == 6) {
-			if (PopupMode == 1) gamePlay_SlotManager_6.SetBonusMode (); else gamePlay_SlotManager_6.SetScatterMode ();
+			if (PopupMode == 1) {
+				gamePlay_SlotManager_6.SetBonusMode ();
+			} else if (PopupMode == 2) {
+				gamePlay_SlotManager_6.SetScatterMode ();
+			}
 		}
 	}
 }

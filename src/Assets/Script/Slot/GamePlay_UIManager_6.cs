@@ -31,10 +31,10 @@ public class GamePlay_UIManager_6 : MonoBehaviour {
 	{
 		lineText.text = "30";
 		GamePlayDatas.SlotLevel = int.Parse (c_xml.gameInfoObj [GlobalVariable.c_gv.iSlotNum - 1] ["machine_level"]); 
-		betPrice = int.Parse (c_xml.slotinfoObj[GamePlayDatas.SlotLevel/2]["bet"]);
-		betIdx = GamePlayDatas.SlotLevel/2;
+		betPrice = int.Parse (c_xml.slotinfoObj[(GamePlayDatas.SlotLevel+1)/2]["bet"]);
+		betIdx = (GamePlayDatas.SlotLevel+1)/2;
 		winText.text = "0";
-		betText.text = c_xml.slotinfoObj [GamePlayDatas.SlotLevel/2] ["bet"];
+		betText.text = c_xml.slotinfoObj [(GamePlayDatas.SlotLevel+1)/2] ["bet"];
 		SetTotalBet ();
 	}
 

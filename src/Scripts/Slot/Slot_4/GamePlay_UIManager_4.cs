@@ -24,7 +24,7 @@ public class GamePlay_UIManager_4 : MonoBehaviour
 
     bool isSwitch = true;
 
-    void Awake()
+    void Start()
     {
         SetInit();
     }

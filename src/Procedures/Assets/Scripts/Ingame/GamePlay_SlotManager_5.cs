@@ -174,8 +174,6 @@ public class GamePlay_SlotManager_5 : MonoBehaviour
 		isBonus = false;
 		isScatter = false;
 		isLevelUp = false;
-		// 레벨업 팝업이 떠 있는 동안 새 스핀을 시작하면 그 팝업은 다시 띄우지 않는다
-		_levelup = false;
 	}
 
 	void SetSpinButton (bool spin, bool stop, bool auto)
@@ -375,7 +373,7 @@ public class GamePlay_SlotManager_5 : MonoBehaviour
 			_levelup = true;
 		}
 
-		if (isWin && winPrice > 0) {
+		if (isWin) {
 			gamePlay_EffectManager_5.playAnim = true;
 			ActionLoopManager.RegistAction (new ActionLoopManager.ActionPackage (){mActionLoopDelegate = gamePlay_EffectManager_5.WinSymbolEffectPlay});
 			if (isAutoSpin || SlotMode != GamePlayDatas.STATE_NORMAL || isStunWild) {
@@ -410,9 +408,8 @@ public class GamePlay_SlotManager_5 : MonoBehaviour
 				ActionLoopManager.RegistAction (new ActionLoopManager.ActionPackage (){mActionLoopDelegate = gamePlay_EffectManager_5.stunSymbolEffectPlayStart});
 			}
 		} else if (SlotMode == GamePlayDatas.STATE_NORMAL) {
-			if (_levelup) {
-				checkLevelUpPopup ();
-			} else if (isBonus) {
+			checkLevelUpPopup ();
+			if (isBonus) {
 				SetBonusSetting ();
 			} else if (isScatter) {
 				SetScatterSetting ();
@@ -547,9 +544,6 @@ public class GamePlay_SlotManager_5 : MonoBehaviour
 	// Popup_TotalWin.BackToSlot
 	public void SetNormalMode ()
 	{
-		if (SlotMode == GamePlayDatas.STATE_NORMAL) {
-			return;
-		}
 		SlotMode = GamePlayDatas.STATE_NORMAL;
 		spinType = GamePlayDatas.SPIN_NORMAL;
 
@@ -561,9 +555,8 @@ public class GamePlay_SlotManager_5 : MonoBehaviour
 		}
 		isAvailableSpin = true;
 
-		if (_levelup) {
-			checkLevelUpPopup ();
-		} else if (isAutoSpin) {
+		checkLevelUpPopup ();
+		if (isAutoSpin) {
 			StartSlotSpin ();
 		}
 	}
@@ -576,22 +569,7 @@ public class GamePlay_SlotManager_5 : MonoBehaviour
 			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel - 1] ["reward_chip"],
 			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel - 1] ["bet"]);
 			popup_LevelUp.StartPopUpAnimation ();
-		}
-	}
-
-	// Popup_LevelUp.BackToSlot : 레벨업 팝업이 닫힌 뒤 멈춘 흐름을 이어간다
-	public void LevelUpPopupEnd ()
-	{
-		if (!_levelup) {
-			return;
-		}
-		_levelup = false;
-		if (isBonus) {
-			SetBonusSetting ();
-		} else if (isScatter) {
-			SetScatterSetting ();
-		} else if (isAutoSpin) {
-			StartSlotSpin ();
+			_levelup = false;
 		}
 	}
 

@@ -160,8 +160,6 @@ public class GamePlay_SlotManager_6 : MonoBehaviour
 		isBonus = false;
 		isScatter = false;
 		isLevelUp = false;
-		// 레벨업 팝업이 떠 있는 동안 새 스핀을 시작하면 그 팝업은 다시 띄우지 않는다
-		_levelup = false;
 	}
 
 	void SetSpinButton (bool spin, bool stop, bool auto)
@@ -342,7 +340,7 @@ public class GamePlay_SlotManager_6 : MonoBehaviour
 			_levelup = true;
 		}
 
-		if (isWin && winPrice > 0) {
+		if (isWin) {
 			gamePlay_EffectManager_6.playAnim = true;
 			ActionLoopManager.RegistAction (new ActionLoopManager.ActionPackage (){mActionLoopDelegate = gamePlay_EffectManager_6.WinSymbolEffectPlay});
 			if (isAutoSpin || SlotMode != GamePlayDatas.STATE_NORMAL || isStunWild) {
@@ -363,9 +361,8 @@ public class GamePlay_SlotManager_6 : MonoBehaviour
 				ActionLoopManager.RegistAction (new ActionLoopManager.ActionPackage (){mActionLoopDelegate = gamePlay_EffectManager_6.stunSymbolEffectPlayStart});
 			}
 		} else if (SlotMode == GamePlayDatas.STATE_NORMAL) {
-			if (_levelup) {
-				checkLevelUpPopup ();
-			} else if (isBonus) {
+			checkLevelUpPopup ();
+			if (isBonus) {
 				SetBonusSetting ();
 			} else if (isScatter) {
 				SetScatterSetting ();
@@ -489,9 +486,6 @@ public class GamePlay_SlotManager_6 : MonoBehaviour
 	// Popup_TotalWin.BackToSlot
 	public void SetNormalMode ()
 	{
-		if (SlotMode == GamePlayDatas.STATE_NORMAL) {
-			return;
-		}
 		SlotMode = GamePlayDatas.STATE_NORMAL;
 		spinType = GamePlayDatas.SPIN_NORMAL;
 
@@ -503,9 +497,8 @@ public class GamePlay_SlotManager_6 : MonoBehaviour
 		}
 		isAvailableSpin = true;
 
-		if (_levelup) {
-			checkLevelUpPopup ();
-		} else if (isAutoSpin) {
+		checkLevelUpPopup ();
+		if (isAutoSpin) {
 			StartSlotSpin ();
 		}
 	}
@@ -518,22 +511,7 @@ public class GamePlay_SlotManager_6 : MonoBehaviour
 			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel - 1] ["reward_chip"],
 			                              DorteRia.Networks.c_xml.slotinfoObj [GamePlayDatas.SlotLevel - 1] ["bet"]);
 			popup_LevelUp.StartPopUpAnimation ();
-		}
-	}
-
-	// Popup_LevelUp.BackToSlot : 레벨업 팝업이 닫힌 뒤 멈춘 흐름을 이어간다
-	public void LevelUpPopupEnd ()
-	{
-		if (!_levelup) {
-			return;
-		}
-		_levelup = false;
-		if (isBonus) {
-			SetBonusSetting ();
-		} else if (isScatter) {
-			SetScatterSetting ();
-		} else if (isAutoSpin) {
-			StartSlotSpin ();
+			_levelup = false;
 		}
 	}
 

@@ -34,10 +34,10 @@ public class GamePlay_UIManager_5 : MonoBehaviour
         GamePlayDatas.SlotLevel =
                    int.Parse(DorteRia.Networks.c_xml.gameInfoObj[DorteRia.Global.GlobalVariable.c_gv.iSlotNum - 1]["machine_level"]);
 
-        betPrice = int.Parse(DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel / 2]["bet"]);
-        betIdx = GamePlayDatas.SlotLevel / 2;
+        betPrice = int.Parse(DorteRia.Networks.c_xml.slotinfoObj[(GamePlayDatas.SlotLevel + 1) / 2]["bet"]);
+        betIdx = (GamePlayDatas.SlotLevel + 1) / 2;
         winText.text = "0";
-        betText.text = DorteRia.Networks.c_xml.slotinfoObj[GamePlayDatas.SlotLevel / 2]["bet"];
+        betText.text = DorteRia.Networks.c_xml.slotinfoObj[(GamePlayDatas.SlotLevel + 1) / 2]["bet"];
         SetTotalBet();
     }
 

@@ -272,8 +272,36 @@ public class Popup_LevelUp : MonoBehaviour
 				}
 			}
 		}
-		else if( GamePlayDatas.machineID == 5) gamePlay_SlotManager_5.LevelUpPopupEnd();
-		else if( GamePlayDatas.machineID == 6) gamePlay_SlotManager_6.LevelUpPopupEnd();
+		else if( GamePlayDatas.machineID == 5)
+		{
+			// 5번 슬롯머신인 경우
+			if( gamePlay_SlotManager_5._levelup)
+			{
+				if( gamePlay_SlotManager_5.isBonus )
+				{
+					gamePlay_SlotManager_5.SetBonusSetting();
+				}
+				else if( gamePlay_SlotManager_5.isScatter )
+				{
+					gamePlay_SlotManager_5.SetScatterSetting();
+				}
+			}
+		}
+		else if( GamePlayDatas.machineID == 6)
+		{
+			// 6번 슬롯머신인 경우
+			if( gamePlay_SlotManager_6._levelup)
+			{
+				if( gamePlay_SlotManager_6.isBonus )
+				{
+					gamePlay_SlotManager_6.SetBonusSetting();
+				}
+				else if( gamePlay_SlotManager_6.isScatter )
+				{
+					gamePlay_SlotManager_6.SetScatterSetting();
+				}
+			}
+		}
 		
 	}
 }

@@ -153,7 +153,6 @@ public class GamePlay_SlotManager_3 : MonoBehaviour
 		if(DorteRia.Networks.c_xml.ingameInfoObj["save_data_1"].Length != 0 && int.Parse(DorteRia.Networks.c_xml.ingameInfoObj["bonus_spin"]) > 0)
 		{
 			string[] movewild_Idx = DorteRia.Networks.c_xml.ingameInfoObj["save_data_1"].ToString().Split(',');
-			for(int k = 0; k < movewild_Idx.Length; k++) movewild_Idx[k] = (int.Parse(movewild_Idx[k]) - 1).ToString();	// save_data_1 holds 0-based cells; the lines below read cell (value+1)
 			
 			for(int i = 0; i < movewild_Idx.Length; i++)
 			{
