@@ -132,4 +132,24 @@ public class LobbyPopupTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void L12_AFailedRequestInTheLobby_ThenRefresh_TheLuckySpinStillGoes()
+	{
+		GameServer server = Start();
+		try {
+			Program.Click("SLOT_list", "touchBtnSlot", "1");   // no m_ingame_info_nf here: the request fails
+			EngineHost.RunUntilIdle();
+			Click("Popup_Refresh(Clone)", "Click_Refresh");
+			Assert.Equal("LobbyScene", Application.loadedLevelName);
+			Assert.Null(GameObject.Find("Popup_Refresh(Clone)"));
+
+			Click("BOTTOM", "touchBtnLuckyBonus");
+			Click("Popup_LuckyBonus", "StartReelSpin");
+			Assert.Equal("m_xml_bonus_spin_nf", server.Requests.Last().Key);
+			Assert.Equal("X 0", Text("num_spin_count"));
+		} finally {
+			server.Stop();
+		}
+	}
 }

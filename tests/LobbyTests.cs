@@ -58,6 +58,27 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void L2_L4_TheCountdownsGoOnWhileThePlayerIsInASlot()
+	{
+		Start("Click_FacebookStart");
+		try {
+			EngineHost.RunFor(2f);
+			Assert.NotNull(GameObject.Find("collect_time"));
+			Assert.StartsWith("01:59:5", Text("f_slot_2/Collect_Time/frd_collecttime"));
+
+			EnterSlot(1);
+			EngineHost.RunFor(20f);
+			Click("GamePlay_UIManager", "MoveToLobby");
+			EngineHost.RunFor(1.5f);
+			Assert.StartsWith("01:59:3", Text("f_slot_2/Collect_Time/frd_collecttime"));
+			Assert.Null(GameObject.Find("collect_time"));
+			Assert.NotNull(GameObject.Find("btn_collect_chip"));
+		} finally {
+			server.Stop();
+		}
+	}
+
+	[Fact]
 	public void L3_FacebookLoginFromTheLobby_ReloadsAsThePlayer_LogoutFromOptionsGoesBackToMainScene()
 	{
 		Start("Click_GuestStart");

@@ -293,4 +293,27 @@ public class Slot2Tests : IDisposable
 		RunUntil(() => !Slot.isJackPot, 10f);
 		Assert.Equal("300,000", Text("winText"));
 	}
+
+	[Fact]
+	public void PayTable_OpensOnlyWhileTheReelsRest_TurnsThePages_AndCloses()
+	{
+		Enter("spin");
+		Transform payTable = GameObject.Find("Popup_PayTable").transform;
+		Program.Click("Reel_Set", "StartSlotSpin", null);
+		Program.Click("Popup_PayTable", "StartPayTableAnimation", null);
+		Assert.Equal(-1500f, payTable.position.y);
+		RunUntil(() => Slot.isAllEnd);
+
+		Click("Popup_PayTable", "StartPayTableAnimation");
+		Assert.NotEqual(-1500f, payTable.position.y);
+		Assert.True(Active("table1"));
+		Click("Popup_PayTable", "OpenTable2");
+		Assert.False(Active("table1"));
+		Assert.True(Active("table2"));
+		Click("Popup_PayTable", "OpenTable1");
+		Assert.True(Active("table1"));
+		Assert.False(Active("table2"));
+		Click("Popup_PayTable", "DownPayTableAnimation");
+		Assert.Equal(-1500f, payTable.position.y);
+	}
 }

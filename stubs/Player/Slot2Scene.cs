@@ -1,7 +1,8 @@
 // Stands in for Unity's scene "GamePlay_Slot2" and the prefabs it uses: the top bar, "Reel_Set" (GamePlay_SlotManager_2
 // with its "LongWild" pool) holding the reels "Reel_1".."Reel_5" (GamePlay_ReelManager_2, each with its symbol pool), the
-// UI and effect managers, the buttons, the popups and "Popup_Jackpot_Slot2" (JackPotNotSpin). The prefabs (symbols, long
-// wild, short overlay, win animations, pay lines) are Resources placeholders carrying what the scripts read.
+// UI and effect managers, the buttons, the popups, "Popup_Jackpot_Slot2" (JackPotNotSpin) and "Popup_PayTable". The
+// prefabs (symbols, long wild, short overlay, win animations, pay lines) are Resources placeholders carrying what the
+// scripts read.
 using UnityEngine;
 
 public static class Slot2Scene
@@ -62,6 +63,11 @@ public static class Slot2Scene
 		jackpotPopup.total_amount = scene.Text("jackpot_amount", jackpotPopup.JackPot.gameObject);
 		jackpotPopup.particle_effect = scene.MakeHidden("particle_effect", jackpot);
 		jackpot.transform.position = new Vector3(0f, -1500f, -20f);
+
+		GameObject payTableObject = scene.Popup("Popup_PayTable", typeof(Popup_PayTable));
+		Popup_PayTable payTable = payTableObject.GetComponent<Popup_PayTable>();
+		payTable.table1 = scene.MakeHidden("table1", payTableObject).transform;
+		payTable.table2 = scene.MakeHidden("table2", payTableObject).transform;
 
 		scene.Finish();
 

@@ -16,7 +16,7 @@ namespace DorteRia.Global
 			public static bool bParsingEnd;        // a game-info answer has been parsed
 			public static bool bConnectInit;
 			public static bool bLoading;           // a Facebook login is under way
-			public static bool bNetConn = true;    // the last request reached the server
+			public static bool bNetConn = true;    // no request of c_network is under way (Lucky_Bonus waits for it)
 			public static int iNumOfMail;
 			public static int iNumOfRankinList;    // friends in the ranking, the player included
 			public static List<c_friend> friendsModel = new List<c_friend>();

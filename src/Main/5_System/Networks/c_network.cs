@@ -29,8 +29,10 @@ namespace DorteRia.Networks
 				form.AddField(field.Key, field.Value);
 
 			c_util.N_LOG("post " + url);
+			c_gv.bNetConn = false;
 			WWW www = new WWW(url, form);
 			yield return www;
+			c_gv.bNetConn = true;
 
 			XmlDocument doc = new XmlDocument();
 			string zip;
@@ -48,12 +50,10 @@ namespace DorteRia.Networks
 			if (doc == null || doc.DocumentElement.Name != "ACECASINO")
 			{
 				c_util.N_LOG("failed " + url + " " + www.error);
-				c_gv.bNetConn = false;
 				UnityEngine.Object.Instantiate(Resources.Load("Popup/Popup_Refresh", typeof(Popup_Refresh)));
 				yield break;
 			}
 
-			c_gv.bNetConn = true;
 			Land(doc.DocumentElement, type, bGameInfo);
 		}
 

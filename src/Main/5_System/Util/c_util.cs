@@ -9,15 +9,23 @@ namespace DorteRia.Util
 {
 	public static class c_util
 	{
-		// The hourly bonus counts down from the collect_left_time last set, by the game's clock.
+		// The hourly bonus and the friends' bonuses count down by the game's clock from the value the server gave. Set
+		// again with the value the count wrote itself (the lobby's Start, back from a slot), the count goes on.
 		static int collectFrom;
 		static float collectStart;
+		static c_user collectUser;
+		static int collectLeft;
 
+		static List<c_friend> friendList;
 		static int[] friendFrom = new int[0];
-		static float friendStart;
+		static int[] friendLeft = new int[0];
+		static float[] friendStart = new float[0];
 
 		public static void SetCollectTime()
 		{
+			if (c_gv.myInfo == collectUser && c_gv.myInfo.collect_left_time == collectLeft)
+				return;
+			collectUser = c_gv.myInfo;
 			collectFrom = c_gv.myInfo.collect_left_time;
 			collectStart = Time.time;
 		}
@@ -30,31 +38,40 @@ namespace DorteRia.Util
 				left = 0;
 				c_gv.bCollect = true;
 			}
-			c_gv.myInfo.collect_left_time = left;
+			c_gv.myInfo.collect_left_time = collectLeft = left;
 		}
 
 		public static void SetFriendCollectTime(List<c_friend> friends)
 		{
-			friendFrom = new int[friends.Count];
+			if (friends != friendList)
+			{
+				friendList = friends;
+				friendFrom = new int[friends.Count];
+				friendLeft = new int[friends.Count];
+				friendStart = new float[friends.Count];
+			}
 			for (int i = 0; i < friends.Count; i++)
-				friendFrom[i] = friends[i].waiting;
-			friendStart = Time.time;
+			{
+				if (friends[i].waiting == friendLeft[i])
+					continue;
+				friendFrom[i] = friendLeft[i] = friends[i].waiting;
+				friendStart[i] = Time.time;
+			}
 		}
 
 		public static void RunFriendCollectTime(List<c_friend> friends)
 		{
-			int passed = (int)(Time.time - friendStart);
 			for (int i = 0; i < friends.Count && i < friendFrom.Length; i++)
 			{
 				if (friendFrom[i] == 0)
 					continue;
-				int left = friendFrom[i] - passed;
+				int left = friendFrom[i] - (int)(Time.time - friendStart[i]);
 				if (left <= 0)
 				{
 					left = 0;
 					c_gv.bCollect_friendList[i] = true;
 				}
-				friends[i].waiting = left;
+				friends[i].waiting = friendLeft[i] = left;
 			}
 		}
 
