@@ -69,6 +69,21 @@ public static class Game
 		EngineHost.Frame();
 	}
 
+	// Boots on tests/data/<group>, starts as a guest and enters slot n from the lobby; then the slot's pages come from
+	// tests/data/<group>/<slotCase>. The game info and the slot's in-game info come from the case when it holds its own,
+	// else from the group's folder, which the group's cases share.
+	public static GameServer EnterSlot(int n, string group, string slotCase, Action<string> log = null)
+	{
+		GameServer server = Boot(group, log);
+		string dir = Data(Path.Combine(group, slotCase));
+		server.DataDir = File.Exists(Path.Combine(dir, "m_game_info_nf.xml")) ? dir : Data(group);
+		Click("MAIN_UI", "Click_GuestStart");
+		server.DataDir = File.Exists(Path.Combine(dir, "m_ingame_info_nf.xml")) ? dir : Data(group);
+		EnterSlot(n);
+		server.DataDir = dir;
+		return server;
+	}
+
 	// Frames until done, at most maxSeconds of simulated time; fails if it is not done.
 	public static void RunUntil(Func<bool> done, float maxSeconds = 30f)
 	{

@@ -114,7 +114,7 @@ public class PublicTests
 	[Fact]
 	public void AnimationEvents_EndTheLuckyBonusLever_AndASlotSymbolsWinAnimation_WhenTheHostDeliversThem()
 	{
-		GameServer server = Boot(Path.Combine("public", "anim"));
+		GameServer server = Boot("slot1");
 		try {
 			Click("MAIN_UI", "Click_GuestStart");
 			Click("BOTTOM", "touchBtnLuckyBonus");
@@ -128,6 +128,7 @@ public class PublicTests
 			Program.Click("SLOT_list", "touchBtnSlot", "1");
 			RunUntil(() => Application.loadedLevelName == "GamePlay_Slot1");
 			EngineHost.Frame();
+			server.DataDir = Data(Path.Combine("slot1", "anim"));
 			Program.Click("Reel_Set", "StartSlotSpin", null);
 			GameObject line1 = null, line2 = null;
 			RunUntil(() => (line1 = GameObject.Find("1(Clone)")) != null && EngineHost.AllObjects.Any(o => o.name == "2(Clone)"));

@@ -10,14 +10,7 @@ using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 // answers come from tests/data/slot1/<case>/ (the machine's spin page is a folder of answers, one a spin).
 public class Slot1Tests
 {
-	static GameServer Enter(string slotCase, string start = "slot1")
-	{
-		GameServer server = Boot(start);
-		Click("MAIN_UI", "Click_GuestStart");
-		server.DataDir = Data(Path.Combine("slot1", slotCase));
-		EnterSlot(1);
-		return server;
-	}
+	static GameServer Enter(string slotCase) { return EnterSlot(1, "slot1", slotCase); }
 
 	static GamePlay_SlotManager_1 Slot { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_1>(); } }
 	static List<string> Commands(GameServer server) { return server.Requests.Where(r => r.Key == "m_xml_reel_spin_1_nf").Select(r => r.Value["cmd"]).ToList(); }
@@ -107,7 +100,7 @@ public class Slot1Tests
 	[Fact]
 	public void S1_3_NotEnoughChips_OpensPopupNeedChips_AndSpinsNothing()
 	{
-		GameServer server = Enter("needchips", Path.Combine("slot1", "needchips"));
+		GameServer server = Enter("needchips");
 		try {
 			Click("Reel_Set", "StartSlotSpin");
 			Assert.NotNull(GameObject.Find("Popup_NeedChips(Clone)"));

@@ -17,10 +17,7 @@ public class Slot2Tests : IDisposable
 	// Boots, starts as a guest and enters slot 2 from the lobby, the slot's pages served from the case's folder.
 	void Enter(string spins)
 	{
-		server = Boot("slot2");
-		Click("MAIN_UI", "Click_GuestStart");
-		server.DataDir = Data(Path.Combine("slot2", spins));
-		EnterSlot(2);
+		server = EnterSlot(2, "slot2", spins);
 		EngineHost.Frame();
 	}
 

@@ -14,10 +14,8 @@ public class Slot3Tests
 
 	GameServer Enter(string folder)
 	{
-		server = Boot(Path.Combine("slot3", folder));
-		Click("MAIN_UI", "Click_GuestStart");
-		Program.Click("SLOT_list", "touchBtnSlot", "3");
-		FramesUntil(() => GameObject.Find("Reel_Set") != null && Machine.Symbol_Idx[14] != null);
+		server = EnterSlot(3, "slot3", folder);
+		FramesUntil(() => Machine.Symbol_Idx[14] != null);
 		return server;
 	}
 

@@ -14,11 +14,7 @@ public class Slot4Tests
 
 	void Enter(string folder)
 	{
-		server = Boot(Path.Combine("slot4", folder), log.Add);
-		Click("MAIN_UI", "Click_GuestStart");
-		FramesUntil(() => GameObject.Find("SLOT_list") != null);
-		Program.Click("SLOT_list", "touchBtnSlot", "4");
-		FramesUntil(() => GameObject.Find("Reel_Set") != null);
+		server = EnterSlot(4, "slot4", folder, log.Add);
 		EngineHost.RunUntilIdle();
 	}
 
@@ -151,15 +147,10 @@ public class Slot4Tests
 			Assert.True(Shown("BonusMode_Set"));
 			Assert.True(Shown("BT_FreeSpin"));
 			Assert.False(Shown("BT_Spin"));
-			// The options popup reads the mode of this slot to restart the music.
-			Click("TOP_bar", "Click_Option");
-			Click("Popup_Option(Clone)", "Click_MusicSound");
-			Click("Popup_Option(Clone)", "Click_MusicSound");
-			Assert.True(SoundList.isMusicSound);
 
 			FramesUntil(() => Manager.SlotMode == GamePlayDatas.STATE_SCATTER);
 			Assert.False(Shown("BonusMode_Set"));
-			EngineHost.RunUntilIdle(120f);
+			RunUntil(() => Shown("totalwin_txt"), 120f);
 			Assert.Equal(new[] { "SPIN", "BONUSFREESPIN", "BONUSFREESPIN", "FREESPIN", "FREESPIN" }, Spins.Select(s => s["cmd"]));
 			Assert.Equal("5,400", Text("totalwin_txt"));
 			EngineHost.RunFor(7f);

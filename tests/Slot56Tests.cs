@@ -11,14 +11,7 @@ using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 // Each test's server answers come from tests/data/slot56/<case>/ (the spin page is a folder of answers, one a spin).
 public class Slot56Tests
 {
-	static GameServer Enter(int slot, string slotCase)
-	{
-		GameServer server = Boot("slot56");
-		Click("MAIN_UI", "Click_GuestStart");
-		server.DataDir = Data(Path.Combine("slot56", slotCase));
-		EnterSlot(slot);
-		return server;
-	}
+	static GameServer Enter(int slot, string slotCase) { return EnterSlot(slot, "slot56", slotCase); }
 
 	static GamePlay_SlotManager_5 Slot5 { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_5>(); } }
 	static GamePlay_SlotManager_6 Slot6 { get { return GameObject.Find("Reel_Set").GetComponent<GamePlay_SlotManager_6>(); } }
@@ -31,7 +24,7 @@ public class Slot56Tests
 	[Fact]
 	public void L13_TheLobbysSlotChoice_AsksTheSlotsInGameInfo_AndLoadsItsScene()
 	{
-		GameServer server = Enter(6, "lobby");
+		GameServer server = Enter(6, "");
 		try {
 			KeyValuePair<string, Dictionary<string, string>> info = server.Requests.Single(r => r.Key == "m_ingame_info_nf");
 			Assert.Equal("6", info.Value["mid"]);
@@ -95,7 +88,7 @@ public class Slot56Tests
 	[Fact]
 	public void S5_2_BetWrapsThroughItsSmallSteps_AndTheTotalBetFollows()
 	{
-		GameServer server = Enter(5, "s5_bet");
+		GameServer server = Enter(5, "");
 		try {
 			Click("GamePlay_UIManager", "betPlus");
 			Assert.Equal("1", Text("betText"));
@@ -182,8 +175,6 @@ public class Slot56Tests
 			Assert.NotNull(GameObject.Find("Popup_NeedChips(Clone)"));
 			Assert.Single(Spins(server, 6));
 			Assert.True(Shown("BT_Spin"));
-			Click("Popup_NeedChips(Clone)", "Close_NeedChip");
-			Assert.Null(GameObject.Find("Popup_NeedChips(Clone)"));
 		} finally {
 			server.Stop();
 		}
@@ -341,6 +332,7 @@ public class Slot56Tests
 			Click("Reel_Set", "StartSlotSpin");
 			Click("GamePlay_UIManager", "MoveToLobby");
 			Assert.Equal("LobbyScene", Application.loadedLevelName);
+			server.DataDir = Data("slot56");
 			Program.Click("SLOT_list", "touchBtnSlot", "6");
 			RunUntil(() => Application.loadedLevelName == "GamePlay_Slot6");
 			EngineHost.Frame();

@@ -1,8 +1,8 @@
 // Stand-in for the ACECASINO game server (not rebuilt): an HTTP server on loopback that answers each POST to
 // /<page>.php with the XML file <data>/<page>.xml, or, where <data>/<page>/ is a folder, with its files in name
-// order, one a POST, over again from the first after the last. The answer is gzipped when the form says zip=1.
-// A page with no file answers 404. A GET of /<path> answers the file <data>/<path> as it is (404 when there is none):
-// so the Player's asset host serves its bundles. Each page or path asked is logged (with its form) and kept in Requests.
+// order, one a POST, over again from the first after the last; a page <page>_nf with no file of its own answers as
+// <page>. The answer is gzipped when the form says zip=1. A page with no file answers 404. A GET of /<path> answers
+// the file <data>/<path> as it is (404 when there is none): so the Player's asset host serves its bundles. Each page or path asked is logged (with its form) and kept in Requests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -96,7 +96,7 @@ public class GameServer
 		lock (Requests) Requests.Add(new KeyValuePair<string, Dictionary<string, string>>(page, form));
 		Log(Name + ": " + page + " " + string.Join(" ", form.Select(kv => kv.Key + "=" + kv.Value)));
 
-		string file = FileFor(page);
+		string file = FileFor(page) ?? (page.EndsWith("_nf") ? FileFor(page.Substring(0, page.Length - 3)) : null);
 		if (file == null) {
 			context.Response.StatusCode = 404;
 			context.Response.Close();
