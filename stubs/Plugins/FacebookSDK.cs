@@ -1,10 +1,10 @@
 // Stand-in for the Facebook SDK for Unity (6.x): FB, FBResult, Facebook.FacebookDelegate, Facebook.HttpMethod.
 // No Facebook service is reached: Init and Login succeed locally (a local user id and a made-up access token),
-// AppRequest answers {"request":"<id>","to":[...]} and API answers a JSON echo of what was posted with a made-up id.
+// AppRequest answers {"request":"<id>","to":[...]}; Login and API answer with no text, which no caller reads.
 // Every call is logged as "FB.<call> ..." through Debug.Log so that a Player user sees it.
 using System.Collections.Generic;
 using Facebook;
-using Facebook.MiniJSON;
+using System.Text.Json;
 using UnityEngine;
 
 namespace Facebook
@@ -60,11 +60,7 @@ public static class FB
 		Debug.Log("FB.Login scope=" + scope + (isInitialized ? "" : " (FB.Init not called)"));
 		userId = LocalUserId;
 		accessToken = "local_" + System.Guid.NewGuid().ToString("N");
-		Dictionary<string, object> answer = new Dictionary<string, object>();
-		answer["is_logged_in"] = true;
-		answer["user_id"] = userId;
-		answer["access_token"] = accessToken;
-		Answer("Login", callback, Json.Serialize(answer));
+		Answer("Login", callback, "");
 	}
 
 	public static void Logout()
@@ -81,18 +77,13 @@ public static class FB
 		Dictionary<string, object> answer = new Dictionary<string, object>();
 		answer["request"] = NewId();
 		answer["to"] = new List<object>(to ?? new string[0]);
-		Answer("AppRequest", callback, Json.Serialize(answer));
+		Answer("AppRequest", callback, JsonSerializer.Serialize(answer));
 	}
 
 	public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)
 	{
-		Debug.Log("FB.API " + method + " " + query + (formData == null ? "" : " " + Json.Serialize(formData)));
-		Dictionary<string, object> answer = new Dictionary<string, object>();
-		answer["id"] = (userId == "" ? "" : userId + "_") + NewId();
-		if (formData != null)
-			foreach (KeyValuePair<string, string> field in formData)
-				answer[field.Key] = field.Value;
-		Answer("API", callback, Json.Serialize(answer));
+		Debug.Log("FB.API " + method + " " + query + (formData == null ? "" : " " + JsonSerializer.Serialize(formData)));
+		Answer("API", callback, "");
 	}
 
 	static string NewId()

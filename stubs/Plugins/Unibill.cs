@@ -4,7 +4,7 @@
 // Only a test's own call, Unibiller.CompletePurchaseForTest(id), raises a completed purchase.
 using System;
 using System.Collections.Generic;
-using Facebook.MiniJSON;
+using System.Text.Json;
 using UnityEngine;
 
 public enum UnibillState
@@ -96,10 +96,10 @@ public static class Unibiller
 		purchase["orderId"] = "TEST." + lastOrder.ToString("0000");
 		purchase["productId"] = item.Id;
 		Dictionary<string, object> receipt = new Dictionary<string, object>();
-		receipt["json"] = Json.Serialize(purchase);
+		receipt["json"] = JsonSerializer.Serialize(purchase);
 		receipt["signature"] = "test-signature-" + lastOrder;
 		Debug.Log("Unibill: test completes purchase of " + item.Id);
-		Raise(onPurchaseCompleteEvent, new PurchaseEvent(Json.Serialize(receipt)));
+		Raise(onPurchaseCompleteEvent, new PurchaseEvent(JsonSerializer.Serialize(receipt)));
 	}
 
 	// Listeners whose component was destroyed (an earlier scene or a reset host) are not called.

@@ -52,17 +52,13 @@ public class tk2dSlicedSprite : tk2dBaseSprite
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-	bool playing;
-
-	// Plays the default clip; there are no clips here, so only the playing state is kept.
+	// Plays the default clip; there are no clips here.
 	public void Play()
 	{
-		playing = true;
 	}
 
 	public void Stop()
 	{
-		playing = false;
 	}
 }
 

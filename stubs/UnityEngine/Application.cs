@@ -45,17 +45,14 @@ namespace UnityEngine
 		internal const float frameDelta = 1f / 30f;
 		internal static int frameCount;
 		public static float time { get; private set; }
-		public static float timeScale { get; set; } = 1f;
-		public static float deltaTime { get { return frameDelta * timeScale; } }
-		public static float realtimeSinceStartup { get; private set; }
+		public static float deltaTime { get { return frameDelta; } }
 
 		internal static void Advance()
 		{
 			frameCount++;
 			time += deltaTime;
-			realtimeSinceStartup += frameDelta;
 		}
-		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { time = 0; frameCount = 0; }
 	}
 
 	public static class Debug
@@ -72,15 +69,8 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
-		public static void SetString(string key, string value) { values[key] = value; }
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class SleepTimeout

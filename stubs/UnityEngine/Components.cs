@@ -61,9 +61,8 @@ namespace UnityEngine
 	// Stores what is asked; there are no clips to play.
 	public class Animator : Behaviour
 	{
-		public int playedState { get; private set; }
 		public bool isPlaying { get; private set; }
-		public void Play(int stateNameHash) { playedState = stateNameHash; isPlaying = true; }
+		public void Play(int stateNameHash) { isPlaying = true; }
 		public void StopPlayback() { isPlaying = false; }
 	}
 

@@ -9,7 +9,7 @@ namespace UnityEngine
 		internal Transform parentTr;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition { get; set; }
-		public Vector3 localScale { get; set; } = Vector3.one;
+		public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 		public Vector3 localEulerAngles { get; set; }
 
 		public Transform parent
