@@ -2,7 +2,8 @@
 // /<page>.php with the XML file <data>/<page>.xml, or, where <data>/<page>/ is a folder, with its files in name
 // order, one a POST, over again from the first after the last; a page <page>_nf with no file of its own answers as
 // <page>. The answer is gzipped when the form says zip=1. A page with no file answers 404. A GET of /<path> answers
-// the file <data>/<path> as it is (404 when there is none): so the Player's asset host serves its bundles. Each page or path asked is logged (with its form) and kept in Requests.
+// the file <data>/<path> as it is (404 when there is none): so the Player's asset host serves its bundles. Each page
+// or path asked is logged (with its form) and kept in Requests.
 using System;
 using System.Collections.Generic;
 using System.IO;
