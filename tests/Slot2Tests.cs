@@ -170,11 +170,17 @@ public class Slot2Tests : IDisposable
 		RunUntil(() => Shown("Popup_TotalWin"), 30f);
 		Assert.Equal(new[] { "SPIN", "FREESPIN", "FREESPIN" }, Spins().Select(s => s["cmd"]));
 		Assert.Equal("1,200", Text("totalwin_txt"));
-		RunUntil(() => Slot.isAvailableSpin && !Shown("Popup_TotalWin"), 10f);
+		EngineHost.RunFor(1f);
+		Program.Click("Popup_TotalWin", "Close_Popup", null);   // closed by hand: its own close, 5 s on, does not come too
+		RunUntil(() => Slot.isAvailableSpin && !Shown("Popup_TotalWin"), 2f);
 		Assert.Equal(GamePlayDatas.STATE_NORMAL, Slot.SlotMode);
 		Assert.True(Active("BT_Spin"));
+		EngineHost.RunFor(3.5f);
 
-		Spin();   // three bonus symbols: the bonus popup, then bonus spins in bonus mode
+		Program.Click("Reel_Set", "StartSlotSpin", null);   // three bonus symbols: the bonus popup, then bonus spins in bonus mode
+		EngineHost.RunFor(1.6f);
+		Assert.True(Active("BT_Stop"));
+		RunUntil(() => Slot.isAllEnd);
 		RunUntil(() => Active("BonusMode_Set"), 10f);
 		Assert.Equal("x3", Text("bonus_Count_txt"));
 		RunUntil(() => Shown("Popup_TotalWin"), 30f);
@@ -185,6 +191,18 @@ public class Slot2Tests : IDisposable
 		RunUntil(() => Slot.isAvailableSpin && !Shown("Popup_TotalWin"), 10f);
 		Assert.False(Active("BonusMode_Set"));
 		Assert.True(Active("BT_Spin"));
+	}
+
+	[Fact]
+	public void S2_3_ASpinDuringAMegaWin_HidesEveryTierShown()
+	{
+		Enter("megawin");
+		GamePlay_EffectManager_2 effect = Slot.gamePlay_EffectManager_2;
+		Spin();
+		RunUntil(() => effect.Superwin.activeSelf, 10f);
+		Program.Click("Reel_Set", "StartSlotSpin", null);
+		Assert.False(effect.Superwin.activeSelf);
+		Assert.False(effect.Superwin_Particle.activeSelf);
 	}
 
 	[Fact]

@@ -212,7 +212,31 @@ public class Slot4Tests
 			Assert.Equal("50,000", Text("winText"));
 			Assert.False(Manager.isJackPot);
 			Assert.True(Shown("BT_Spin"));
+
+			// A second jackpot in the scene waits for its own receipt, here answered only after the slide-in.
+			Program.Click("Reel_Set", "StartSlotSpin", null);
+			FramesUntil(() => Manager.isResponse);
+			lock (server.Requests) EngineHost.RunFor(5f);
+			EngineHost.RunUntilIdle();
+			Assert.Equal(2, server.Requests.Count(r => r.Key == "m_xml_receipt_jackpot"));
+			Assert.Equal("147,000", Text("num_chips_13chars"));
 			NoErrors();
+		} finally {
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void S4_4_ASpinDuringAMegaWin_HidesEveryTierShown()
+	{
+		Enter("megawin");
+		try {
+			GamePlay_EffectManager_4 effect = Manager.gamePlay_EffectManager_4;
+			Program.Click("Reel_Set", "StartSlotSpin", null);
+			FramesUntil(() => effect.Superwin.activeSelf);
+			Program.Click("Reel_Set", "StartSlotSpin", null);
+			Assert.False(effect.Superwin.activeSelf);
+			Assert.False(effect.Superwin_Particle.activeSelf);
 		} finally {
 			server.Stop();
 		}

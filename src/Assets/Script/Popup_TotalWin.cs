@@ -99,6 +99,7 @@ private string totalwin = string.Empty;
 	public void Close_Popup(){
 		if(!isClosing){
 			isClosing = true;
+			StopCoroutine("DownBonusAnimation");
 			HOTween.To(TotalWinPopup.transform, 1f, new TweenParms().Prop("localPosition", new Vector3(0,-650,0))
 						   .Ease(EaseType.EaseInOutQuad)
 						   .OnComplete(BackToSlot) );

@@ -836,6 +836,8 @@ public class GamePlay_SlotManager_4 : MonoBehaviour {
     public void SetScatterMode() {
         if (this.BonusMode_Set.activeSelf == true)
         {
+            if (SoundList.isMusicSound) AudioController.Stop(SoundList.Sound_Slot4_BonusBGM);
+            if (SoundList.isMusicSound) AudioController.Play(SoundList.Sound_Slot4_BGM);
             this.BonusMode_Set.SetActive(false);
         }
         isTotalWin = true;

@@ -286,9 +286,8 @@ public class GamePlay_ReelManager_4 : MonoBehaviour {
 				{
 					gamePlay_SlotManager.gamePlay_EffectManager_4.ReelEffect(gamePlay_SlotManager.Reel_Item[int.Parse (name.Substring (5, 1))].transform);
 				}
-				
-				currentSymbol = 0;
 			}
+			currentSymbol = 0;
 		}
 	}
 	

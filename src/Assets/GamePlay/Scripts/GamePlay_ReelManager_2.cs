@@ -335,9 +335,8 @@ public class GamePlay_ReelManager_2 : MonoBehaviour {
 				{
 					gamePlay_SlotManager.gamePlay_EffectManager_2.ReelEffect(gamePlay_SlotManager.Reel_Item[int.Parse(this.name.Substring(5,1))].transform);
 				}
-				
-				currentSymbol =0;
 			}
+			currentSymbol =0;
 		}
 	}
 

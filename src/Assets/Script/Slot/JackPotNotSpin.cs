@@ -62,6 +62,7 @@ public class JackPotNotSpin : MonoBehaviour {
 		while (!isResponse) {
 			yield return new WaitForSeconds (0.05f);
 		}
+		isResponse = false;
 		StartCoroutine ("StartGetEffect");
 	}
 	

@@ -471,7 +471,7 @@ public class GamePlay_EffectManager_4 : MonoBehaviour {
 			total_amount.text = string.Format("{0}", System.Math.Round(current_value, 0).ToString("#,##0"));
 			yield return new WaitForSeconds(0.01f);
 		}
-		total_amount.text = string.Format("{0}", System.Math.Round(amount, 0).ToString("#,##0"));
+		total_amount.text = string.Format("{0}", System.Math.Round(System.Math.Min(current_value, amount), 0).ToString("#,##0"));
 	}
 
 	private void WinAnimationIncreaseTween(Transform WinKind) {
@@ -596,7 +596,7 @@ public class GamePlay_EffectManager_4 : MonoBehaviour {
 	}
 	public void WinSymbolEffectStopDirect() {
 		isStopEffect = true;
-		if(SoundList.isMusicSound) {
+		if(SoundList.isEffectSound) {
 			AudioController.Stop(SoundList.Sound_Slot4_BigWin);
 			AudioController.Stop(SoundList.Sound_Slot4_BigWinEnd);
 		}
@@ -635,19 +635,19 @@ public class GamePlay_EffectManager_4 : MonoBehaviour {
 				Bigwin.SetActive(false);
 				Bigwin_Particle.SetActive(false);
 			}
-			else if(Superwin.activeSelf) {
+			if(Superwin.activeSelf) {
 				Superwin.SetActive(false);
 				Superwin_Particle.SetActive(false);
 			}
-			else if(Megawin.activeSelf) {
+			if(Megawin.activeSelf) {
 				Megawin.SetActive(false);
 				Megawin_Particle.SetActive(false);
 			}
-			else if(Ultrawin.activeSelf) {
+			if(Ultrawin.activeSelf) {
 				Ultrawin.SetActive(false);
 				Ultrawin_Particle.SetActive(false);
 			}
-			else if(Crazywin.activeSelf) {
+			if(Crazywin.activeSelf) {
 				Crazywin.SetActive(false);
 				Crazywin_Particle.SetActive(false);
 			}

@@ -89,7 +89,7 @@ public class GamePlay_ReelManager_5 : MonoBehaviour {
 					{
 						while(rand == 71 || rand == 70)
 						{
-							rand = UnityEngine.Random.Range(61, 75);
+							rand = UnityEngine.Random.Range(61, 76);
 						}
 					}
 				}
@@ -164,7 +164,7 @@ public class GamePlay_ReelManager_5 : MonoBehaviour {
 					{
 						while(rand == 71 || rand == 70)
 						{
-							rand = UnityEngine.Random.Range(61, 75);
+							rand = UnityEngine.Random.Range(61, 76);
 						}
 					}
 				}
@@ -280,7 +280,7 @@ public class GamePlay_ReelManager_5 : MonoBehaviour {
 				{
 					while(rand == 71 || rand == 70)
 					{
-						rand = UnityEngine.Random.Range(61, 75);
+						rand = UnityEngine.Random.Range(61, 76);
 					}
 				}
 			}
@@ -358,7 +358,7 @@ public class GamePlay_ReelManager_5 : MonoBehaviour {
 				{
 					while(rand == 71 || rand == 70)
 					{
-						rand = UnityEngine.Random.Range(61, 75);
+						rand = UnityEngine.Random.Range(61, 76);
 					}
 				}
 			}

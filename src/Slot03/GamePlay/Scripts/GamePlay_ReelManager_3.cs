@@ -410,8 +410,8 @@ public class GamePlay_ReelManager_3 : MonoBehaviour {
 				}else if(gamePlay_SlotManager.scatter_reelsymbol_Count >= 2){
 					gamePlay_SlotManager.gamePlay_EffectManager_3.ReelEffect(gamePlay_SlotManager.Reel_Item[int.Parse(this.name.Substring(5,1))].transform);
 				}
-				currentSymbol = 0;
 			}
+			currentSymbol = 0;
 		}
 
 	}

@@ -599,7 +599,7 @@ public class GamePlay_EffectManager_2 : MonoBehaviour
             total_amount.text = string.Format("{0}", Math.Round(current_value, 0).ToString("#,##0"));
             yield return new WaitForSeconds(0.01f);
         }
-        total_amount.text = string.Format("{0}", Math.Round(amount, 0).ToString("#,##0"));
+        total_amount.text = string.Format("{0}", Math.Round(Math.Min(current_value, amount), 0).ToString("#,##0"));
     }
 
     private void WinAnimationIncreaseTween(Transform WinKind)
@@ -785,7 +785,7 @@ public class GamePlay_EffectManager_2 : MonoBehaviour
     public void WinSymbolEffectStopDirect()
     {
         isStopEffect = true;
-        if (SoundList.isMusicSound == true)
+        if (SoundList.isEffectSound == true)
         {
             AudioController.Stop(SoundList.Sound_Slot2_BigWin);
             AudioController.Stop(SoundList.Sound_Slot2_BigWinEnd);
@@ -835,22 +835,22 @@ public class GamePlay_EffectManager_2 : MonoBehaviour
                 Bigwin.SetActive(false);
                 Bigwin_Particle.SetActive(false);
             }
-            else if (Superwin.activeSelf)
+            if (Superwin.activeSelf)
             {
                 Superwin.SetActive(false);
                 Superwin_Particle.SetActive(false);
             }
-            else if (Megawin.activeSelf)
+            if (Megawin.activeSelf)
             {
                 Megawin.SetActive(false);
                 Megawin_Particle.SetActive(false);
             }
-            else if (Ultrawin.activeSelf)
+            if (Ultrawin.activeSelf)
             {
                 Ultrawin.SetActive(false);
                 Ultrawin_Particle.SetActive(false);
             }
-            else if (Crazywin.activeSelf)
+            if (Crazywin.activeSelf)
             {
                 Crazywin.SetActive(false);
                 Crazywin_Particle.SetActive(false);

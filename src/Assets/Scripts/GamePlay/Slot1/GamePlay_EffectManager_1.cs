@@ -567,6 +567,11 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		
 		yield return new WaitForSeconds(2f);
 		
+		#region Sound
+		if(SoundList.isMusicSound)
+			AudioController.Play(SoundList.Sound_Slot1_BGM);
+		#endregion
+		
 		total_amount.transform.localScale = new Vector3(0,0,0);
 		isplayingText = false;
 		Crazywin.SetActive(false);
@@ -632,7 +637,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 			total_amount.text = string.Format("{0}", Math.Round(current_value, 0).ToString("#,##0"));
 			yield return new WaitForSeconds(0.01f);
 		}
-		total_amount.text = string.Format("{0}", Math.Round(amount, 0).ToString("#,##0"));
+		total_amount.text = string.Format("{0}", Math.Round(Math.Min(current_value, amount), 0).ToString("#,##0"));
 	}
 
 	void WinAnimationIncreaseTween(Transform WinKind) {
@@ -791,7 +796,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 	public void WinSymbolEffectStopDirect() {
 		isStopEffect = true;
 		#region Sound
-		if(SoundList.isMusicSound)
+		if(SoundList.isEffectSound)
 		{
 			AudioController.Stop(SoundList.Sound_Slot1_BigWin);
 			AudioController.Stop(SoundList.Sound_Slot1_BigWinEnd);
@@ -846,22 +851,22 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 				Bigwin.SetActive(false);
 				Bigwin_Particle.SetActive(false);
 			}
-			else if(Superwin.activeSelf)
+			if(Superwin.activeSelf)
 			{
 				Superwin.SetActive(false);
 				Superwin_Particle.SetActive(false);
 			}
-			else if(Megawin.activeSelf)
+			if(Megawin.activeSelf)
 			{
 				Megawin.SetActive(false);
 				Megawin_Particle.SetActive(false);
 			}
-			else if(Ultrawin.activeSelf)
+			if(Ultrawin.activeSelf)
 			{
 				Ultrawin.SetActive(false);
 				Ultrawin_Particle.SetActive(false);
 			}
-			else if(Crazywin.activeSelf)
+			if(Crazywin.activeSelf)
 			{
 				Crazywin.SetActive(false);
 				Crazywin_Particle.SetActive(false);

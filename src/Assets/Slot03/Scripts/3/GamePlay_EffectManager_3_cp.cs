@@ -602,7 +602,7 @@ public class GamePlay_EffectManager_3 : MonoBehaviour
 			yield return new WaitForSeconds(0.01f);
 			i += 2;
 		}
-		total_amount.text = string.Format("{0}", Math.Round(amount, 0).ToString("#,##0"));
+		total_amount.text = string.Format("{0}", Math.Round(Math.Min(current_value, amount), 0).ToString("#,##0"));
 	}
 
 	void WinAnimationIncreaseTween(Transform WinKind)
@@ -904,7 +904,7 @@ public class GamePlay_EffectManager_3 : MonoBehaviour
 	{
 		isStopEffect = true;
 
-		if(SoundList.isMusicSound) {
+		if(SoundList.isEffectSound) {
 			AudioController.Stop (SoundList.Sound_Slot3_BigWin);
 			AudioController.Stop (SoundList.Sound_Slot3_BigWinEnd);
 		}
@@ -994,22 +994,22 @@ public class GamePlay_EffectManager_3 : MonoBehaviour
 				Bigwin.SetActive(false);
 				Bigwin_Particle.SetActive(false);
 			}
-			else if(Superwin.activeSelf)
+			if(Superwin.activeSelf)
 			{
 				Superwin.SetActive(false);
 				Superwin_Particle.SetActive(false);
 			}
-			else if(Megawin.activeSelf)
+			if(Megawin.activeSelf)
 			{
 				Megawin.SetActive(false);
 				Megawin_Particle.SetActive(false);
 			}
-			else if(Ultrawin.activeSelf)
+			if(Ultrawin.activeSelf)
 			{
 				Ultrawin.SetActive(false);
 				Ultrawin_Particle.SetActive(false);
 			}
-			else if(Crazywin.activeSelf)
+			if(Crazywin.activeSelf)
 			{
 				Crazywin.SetActive(false);
 				Crazywin_Particle.SetActive(false);

@@ -60,6 +60,7 @@ public class GamePlay_UIManager_1 : MonoBehaviour
 	{
 		StreamReader streamReader = new StreamReader(Application.streamingAssetsPath + "/Test.xml");
 		this.xmlData = streamReader.ReadToEnd();
+		streamReader.Close();
 		XmlSerializer xmlSerializer = new XmlSerializer(typeof(SLOTLEVELINFO_xml));
 		SLOTLEVELINFO_xml sLOTLEVELINFO_xml = (SLOTLEVELINFO_xml)xmlSerializer.Deserialize(new StringReader(this.xmlData));
 	}

@@ -154,6 +154,7 @@ public class Popup_LevelUp : MonoBehaviour
 		{
 			this.isClosing = true;
 			this.isSharing = true;
+			StopCoroutine("DownBonusAnimation");
 			if( GamePlayDatas.machineID == 1)
 			{
 				GameObject.Find("FacebookManager").GetComponent<FacebookManager>().Feed_Slot_LevelUp( GamePlayDatas.machineID.ToString(), GamePlayDatas.SlotLevel.ToString(), StaticSet.SLOT1_NAME );
@@ -192,6 +193,7 @@ public class Popup_LevelUp : MonoBehaviour
 		if( !isClosing )
 		{
 			this.isClosing = true;
+			StopCoroutine("DownBonusAnimation");
 			HOTween.To( LevelUpPopup.transform, 1f,
 		           new TweenParms().Prop("localPosition", new Vector3(0.0f,-650f,1f) ).Ease(EaseType.EaseOutBack).OnStepComplete(this.BackToSlot));
 		
