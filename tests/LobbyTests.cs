@@ -7,7 +7,8 @@ using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
 // The lobby's jobs L2-L7 as the Player runs them: hourly bonus, Facebook login and logout, the friend bar, a friend's
-// bonus, invites and the message center (data: tests/data/lobby, a player with 9 friends, 3 invitees, 3 messages).
+// bonus, invites and the message center (data: tests/data/lobby, a player with 9 friends, 3 invitees (9 after a login from
+// the lobby), 3 messages).
 public class LobbyTests
 {
 	GameServer server;
@@ -207,6 +208,21 @@ public class LobbyTests
 			Assert.True(popup.check_btn.activeSelf);
 			Click("Popup_Invite", "Popup_Invite_Close");
 			Assert.Null(GameObject.Find("Popup_Invite"));
+		} finally {
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void L6_NineInvitees_TheListScrollsDownToTheLastRow()
+	{
+		Start("Click_GuestStart");
+		try {
+			Click("BOTTOM", "touchBtnFaceBookLogin");
+			Click("FRIEND_bar", "touchBtnInvite");
+
+			float length = GameObject.Find("Invite_ScrollableArea_Horizontal").GetComponent<tk2dUIScrollableArea>().ContentLength;
+			Assert.Equal(-GameObject.Find("invitecontent/8").transform.localPosition.y, length);   // 5 rows of 90
 		} finally {
 			server.Stop();
 		}

@@ -122,7 +122,7 @@ public class PublicTests
 			Animator lever = GameObject.Find("Popup_LuckyBonus").GetComponent<Lucky_Bonus>().luckyBonus_Handle.handleAnim;
 			Assert.True(lever.enabled && lever.isPlaying);
 			HostCommands.Event("handle", "SetAnimState");
-			Assert.False(lever.isPlaying);
+			Assert.False(lever.enabled);
 			Click("Popup_LuckyBonus", "Click_Close");
 
 			Program.Click("SLOT_list", "touchBtnSlot", "1");

@@ -6,7 +6,8 @@ using Xunit;
 using static Game;
 using c_gv = DorteRia.Global.GlobalVariable.c_gv;
 
-// The start as the Player runs it: boot, version check, guest start into the lobby, the top bar, a failed request.
+// The start as the Player runs it: boot, version check, guest start into the lobby, a cancelled Facebook login, the top
+// bar, a failed request.
 public class StartTests
 {
 	[Fact]
@@ -75,6 +76,24 @@ public class StartTests
 			Assert.Equal(3, c_xml.userlevelinfoObj.Count);
 			Assert.Equal(1, EncryptedPlayerPrefs.GetInt("isPlayedGuest"));
 		} finally {
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void B4_CancelledFacebookLogin_TheStartButtonsStillWork()
+	{
+		GameServer server = Boot("start");
+		try {
+			FB.CancelLoginForTest = true;
+			Click("MAIN_UI", "Click_FacebookStart");
+			FB.CancelLoginForTest = false;
+			Assert.Equal("MainScene", Application.loadedLevelName);
+
+			Click("MAIN_UI", "Click_GuestStart");
+			Assert.Equal("LobbyScene", Application.loadedLevelName);
+		} finally {
+			FB.CancelLoginForTest = false;
 			server.Stop();
 		}
 	}

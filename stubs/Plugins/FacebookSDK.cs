@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (6.x): FB, FBResult, Facebook.FacebookDelegate, Facebook.HttpMethod.
-// No Facebook service is reached: Init and Login succeed locally (a local user id and a made-up access token),
+// No Facebook service is reached: Init and Login succeed locally (a local user id and a made-up access token; a test
+// may have the player cancel the login, CancelLoginForTest),
 // AppRequest answers {"request":"<id>","to":[...]}; Login and API answer with no text, which no caller reads.
 // Every call is logged as "FB.<call> ..." through Debug.Log so that a Player user sees it.
 using System.Collections.Generic;
@@ -44,6 +45,9 @@ public static class FB
 	static string accessToken = "";
 	static long lastId = 1000000000000000;
 
+	// Test hook: while set, the player cancels the login dialog (no user, no token).
+	public static bool CancelLoginForTest;
+
 	public static bool IsLoggedIn { get { return accessToken != ""; } }
 	public static string AccessToken { get { return accessToken; } }
 
@@ -60,6 +64,8 @@ public static class FB
 		Debug.Log("FB.Login scope=" + scope + (isInitialized ? "" : " (FB.Init not called)"));
 		userId = LocalUserId;
 		accessToken = "local_" + System.Guid.NewGuid().ToString("N");
+		if (CancelLoginForTest)
+			userId = accessToken = "";
 		Answer("Login", callback, "");
 	}
 

@@ -31,6 +31,7 @@ public class sc_MainScene : MonoBehaviour {
         if (bFaceBookLogin && c_facebook.checkFacebookLogin())
         {
             bFaceBookLogin = false;
+            bStart = true;
 
             c_gv.bParsingEnd = false;
 
@@ -163,7 +164,6 @@ public class sc_MainScene : MonoBehaviour {
         if (bStart || !c_facebook.isInit)
             return;
 
-        bStart = true;
         bFaceBookLogin = true;
 
         c_facebook.loginToFacebook();

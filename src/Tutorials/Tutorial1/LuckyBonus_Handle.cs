@@ -16,7 +16,7 @@ public class LuckyBonus_Handle : MonoBehaviour {
 
     public void SetAnimState()
     {
-        handleAnim.StopPlayback();
+        handleAnim.enabled = false;
     }
 
     public void PlayAnim()

@@ -53,7 +53,7 @@ public class Popup_Invite : MonoBehaviour {
 			cur_pos += intervals;
 		}
 
-		contentLen = SLOT_HEIGH * (DorteRia.Networks.c_xml.inviteObj.Count / 2);
+		contentLen = SLOT_HEIGH * ((DorteRia.Networks.c_xml.inviteObj.Count + 1) / 2);
 
 		if( contentLen < 410 )
 			contentLen = 410;

@@ -416,7 +416,7 @@ public class sc_LobbyFriendUI : MonoBehaviour
 
             var responseObject = Json.Deserialize(result.Text) as Dictionary<string, object>;
             
-            if (responseObject.ContainsKey("error_code") || responseObject.ContainsKey("cancelled") || responseObject.ContainsKey("error"))
+            if (responseObject == null || responseObject.ContainsKey("error_code") || responseObject.ContainsKey("cancelled") || responseObject.ContainsKey("error"))
             {
                 isProtocolSending = false;
                 return;
@@ -452,9 +452,10 @@ public class sc_LobbyFriendUI : MonoBehaviour
 
     IEnumerator DisAppearCollectChipEffect()
     {
+        int idx = collect_idx;
         yield return new WaitForSeconds(3.0f);
 
-        gFriendsSlot[collect_idx].GetComponent<FriendList_Obj>().Collect_Chip_Effect.SetActive(false);
+        gFriendsSlot[idx].GetComponent<FriendList_Obj>().Collect_Chip_Effect.SetActive(false);
     }
 
     void moveComplete()
