@@ -117,4 +117,22 @@ public class StartTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void L12_AFailedVersionCheck_Reconnect_ShowsTheStartButtons()
+	{
+		Reset();
+		GameServer server = Serve("start");
+		try {
+			server.DataDir = Data("none");   // no such folder: the version check fails
+			BootScenes();
+			Assert.NotNull(GameObject.Find("Popup_Refresh(Clone)"));
+
+			server.DataDir = Data("start");
+			Click("WebClient", "Click_Reconnect");
+			Assert.NotNull(GameObject.Find("btn_guest_start"));
+		} finally {
+			server.Stop();
+		}
+	}
 }

@@ -97,7 +97,8 @@ namespace DorteRia.Util
 				yield break;
 
 			Texture2D picture = new Texture2D(2, 2);
-			picture.LoadImage(www.bytes);
+			if (!picture.LoadImage(www.bytes))
+				yield break;
 
 			GameObject plane = GameObject.CreatePrimitive(PrimitiveType.Plane);
 			plane.name = "picture";

@@ -39,6 +39,7 @@ public class WebClient : MonoBehaviour
 	public void Click_Reconnect()
 	{
 		ReConnectUI.SetActive (false);
+		dataNetworkForReConnect.Error = 0;
 		StartCoroutine ("Post_Request_Coroutine", dataNetworkForReConnect);
 	}
 
@@ -84,12 +85,12 @@ public class WebClient : MonoBehaviour
 			DateTime curTime = System.DateTime.UtcNow;
 			int diffSecond = (int)((curTime.Ticks - startTime.Ticks) / 10000000);
 
-			if (www.uploadProgress != 15.0f && diffSecond >= 15.0f) { //응답시간이 15초가 넘어가면 타임아웃 처리.
+			if (www.uploadProgress != 1.0f && diffSecond >= 15.0f) { //응답시간이 15초가 넘어가면 타임아웃 처리.
 				dataNetwork.Error = 1;
 				break;
 			}
 
-			if (www.progress != 20.0f && diffSecond >= 20.0f) { //데이타 다운로드시간 20초가 넘으면 타임아웃 처리.
+			if (www.progress != 1.0f && diffSecond >= 20.0f) { //데이타 다운로드시간 20초가 넘으면 타임아웃 처리.
 				dataNetwork.Error = 1;
 				break;
 			}
@@ -101,7 +102,9 @@ public class WebClient : MonoBehaviour
 		}
 		//WWW www 타임아웃 =============================================================================================
 
-		yield return www;
+		if (dataNetwork.Error == 0) {
+			yield return www;
+		}
 
 		if (www != null) {
 			if (www.error != null && dataNetwork.Error == 0) {

@@ -223,11 +223,11 @@ public sealed class XTea
 			return null;
 		}
 
-		int clear_length = (int)ToUInt32(buffer, 0);
-		if(_Decrypt(buffer, 4, length-4))
+		int clear_length = (int)ToUInt32(buffer, offset);
+		if(_Decrypt(buffer, offset+4, length-4))
 		{
 			byte[] clear = new byte[clear_length];
-			Buffer.BlockCopy(buffer, 4, clear, 0, clear_length);
+			Buffer.BlockCopy(buffer, offset+4, clear, 0, clear_length);
 			return clear;
 		}
 		return null;
@@ -249,11 +249,12 @@ public sealed class XTea
 		{
 			for(int i = length-1; i >= 0; i--)
 			{
-				if(buffer[i] != 0x00)
+				if(buffer[offset+i] != 0x00)
 				{
-					return Encoding.UTF8.GetString(buffer, 0, i + 1);
+					return Encoding.UTF8.GetString(buffer, offset, i + 1);
 				}
 			}
+			return string.Empty;
 		}
 		return null;
 	}
