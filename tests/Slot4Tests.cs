@@ -213,7 +213,8 @@ public class Slot4Tests
 			Assert.False(Manager.isJackPot);
 			Assert.True(Shown("BT_Spin"));
 
-			// A second jackpot in the scene waits for its own receipt, here answered only after the slide-in.
+			// A second jackpot in the scene waits for its own receipt, here answered only after the slide-in (the server
+			// answers once it can take hold of its request list).
 			Program.Click("Reel_Set", "StartSlotSpin", null);
 			FramesUntil(() => Manager.isResponse);
 			lock (server.Requests) EngineHost.RunFor(5f);
