@@ -29,7 +29,7 @@ public class Protocol_Bonus_Spin
 
 		reqData.Add("zip",			"0");
 		reqData.Add("device",		"android");
-		reqData.Add("userversion",  103.ToString());
+		reqData.Add("userversion",  GamePlayDatas.version.ToString());
 
 		WebClient webClient = GameObject.Find("WebClient").GetComponent<WebClient>();
 		webClient.Request(url, reqData, Response);

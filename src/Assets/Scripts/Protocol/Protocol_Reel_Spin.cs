@@ -43,7 +43,7 @@ public class Protocol_Reel_Spin
 			
 			reqData.Add("zip",			"0");
 			reqData.Add("device",		"android");
-			reqData.Add("userversion",  103.ToString());
+			reqData.Add("userversion",  GamePlayDatas.version.ToString());
 		}
 		else if (SpinType.Equals(GamePlayDatas.SPIN_BONUS) == true)
 		{
@@ -64,7 +64,7 @@ public class Protocol_Reel_Spin
 			
 			reqData.Add("zip",			"0");
 			reqData.Add("device",		"android");
-			reqData.Add("userversion",  103.ToString());
+			reqData.Add("userversion",  GamePlayDatas.version.ToString());
 		}
 		else if (SpinType.Equals(GamePlayDatas.SPIN_SCATTER) == true)
 		{
@@ -85,7 +85,7 @@ public class Protocol_Reel_Spin
 			
 			reqData.Add("zip",			"0");
 			reqData.Add("device",		"android");
-			reqData.Add("userversion",  103.ToString());
+			reqData.Add("userversion",  GamePlayDatas.version.ToString());
 		}
 		
 		WebClient webClient = GameObject.Find("WebClient").GetComponent<WebClient>();

@@ -20,7 +20,7 @@ public class Protocol_Version_Check
 		Dictionary<string, string> reqData = new Dictionary<string, string>();
 		{
 			reqData.Add("device",	 	"android");
-			reqData.Add("userversion",  103.ToString());
+			reqData.Add("userversion",  GamePlayDatas.version.ToString());
 		}
 		
 		WebClient webClient = GameObject.Find("WebClient").GetComponent<WebClient>();
