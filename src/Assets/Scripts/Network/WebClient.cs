@@ -46,7 +46,7 @@ public class WebClient : MonoBehaviour
 	void ErrorHandling(Data_Network dataNetwork)
 	{
 		dataNetworkForReConnect = dataNetwork;
-		Popup_Refresh popup_refresh = (Popup_Refresh)Instantiate (Resources.Load ("Popup/Popup_Refresh", typeof(Popup_Refresh)));
+		Instantiate (Resources.Load ("Popup/Popup_Refresh", typeof(Popup_Refresh)));
 	}
 
 	//This method access to server.
@@ -68,8 +68,6 @@ public class WebClient : MonoBehaviour
 			GameObject.Find (dataNetwork.ProgressGameObjectName).SendMessage (dataNetwork.ProgressMethodName, 1);
 		}
 
-		Encoding encoding = System.Text.Encoding.UTF8;
-
 		WWWForm www_form = new WWWForm ();
 		foreach(KeyValuePair<string, string> post_arg in dataNetwork.PostData) {
 			www_form.AddField (post_arg.Key, post_arg.Value);
@@ -83,7 +81,7 @@ public class WebClient : MonoBehaviour
 		while (!www.isDone) {
 			yield return null;
 			DateTime curTime = System.DateTime.UtcNow;
-			int diffSecond = (int)((curTime.Ticks - startTime.Ticks) / 10000000);
+			int diffSecond = (int)((curTime.Ticks - startTime.Ticks) / TimeSpan.TicksPerSecond);
 
 			if (www.uploadProgress != 1.0f && diffSecond >= 15.0f) { //응답시간이 15초가 넘어가면 타임아웃 처리.
 				dataNetwork.Error = 1;

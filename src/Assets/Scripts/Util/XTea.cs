@@ -274,7 +274,7 @@ public sealed class XTea
 	//Converter
 	private uint ToUInt32(byte[] bytes, int offset)
 	{
-		uint value = (uint)(0);
+		uint value = 0;
 		value += (uint)bytes[offset++] << 24;
 		value += (uint)bytes[offset++] << 16;
 		value += (uint)bytes[offset++] <<  8;
