@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace DorteRia.Networks
 {
 	// The server's answers to c_network, as attribute maps: obj = the root ACECASINO's attributes,
-	// each list = the attributes of that answer's rows of one kind (see c_network.Parse).
+	// each list = the attributes of that answer's rows of one kind (see c_network.Land).
 	public static class c_xml
 	{
 		public static Dictionary<string, string> obj = new Dictionary<string, string>();
