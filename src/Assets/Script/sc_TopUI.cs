@@ -101,7 +101,7 @@ public class sc_TopUI : MonoBehaviour {
 				_4th.color = new Color(0.61f, 0.53f, 0.48f);
 
 				if(isFirstSpin){
-					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj_test[0]["fst"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
+					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["fst"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}else{
 					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fst) * (double)GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}
@@ -112,7 +112,7 @@ public class sc_TopUI : MonoBehaviour {
 				_4th.color = new Color(0.61f, 0.53f, 0.48f);
 
 				if(isFirstSpin){
-					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj_test[0]["snd"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
+					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["snd"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}else{
 					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.snd) * (double)GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}
@@ -123,7 +123,7 @@ public class sc_TopUI : MonoBehaviour {
 				_4th.color = new Color(0.61f, 0.53f, 0.48f);
 
 				if(isFirstSpin){
-					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj_test[0]["trd"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
+					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["trd"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}else{
 					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.trd) * (double)GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}
@@ -134,7 +134,7 @@ public class sc_TopUI : MonoBehaviour {
 				_4th.color = new Color(1f, 0.82f, 0.25f);
 				
 				if(isFirstSpin){
-					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj_test[0]["fth"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
+					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["fth"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}else{
 					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fth) * (double)GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}
@@ -153,7 +153,7 @@ public class sc_TopUI : MonoBehaviour {
 	
 	public void JackPotSetting_Normal(int bet){
 		if(isFirstSpin){
-			JackPot_amount_2.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj_test[0]["fst"]) * bet, 0).ToString("#,##0"));
+			JackPot_amount_2.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["fst"]) * bet, 0).ToString("#,##0"));
 		}else{
 			JackPot_amount_2.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fst) * (double)bet, 0).ToString("#,##0"));
 		}

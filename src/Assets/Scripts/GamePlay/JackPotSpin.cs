@@ -67,10 +67,10 @@ public class JackPotSpin : MonoBehaviour {
 		}
 		else
 		{
-			jackpot_amount_1.text = string.Format("{0}",Math.Round(Double.Parse(DorteRia.Networks.c_xml.jackpotInfoObj_test[0]["fst"]) * GamePlayDatas.betPrice,0).ToString("#,##0") );
-			jackpot_amount_2.text = string.Format("{0}",Math.Round(Double.Parse(DorteRia.Networks.c_xml.jackpotInfoObj_test[0]["snd"]) * GamePlayDatas.betPrice,0).ToString("#,##0") );
-			jackpot_amount_3.text = string.Format("{0}",Math.Round(Double.Parse(DorteRia.Networks.c_xml.jackpotInfoObj_test[0]["trd"]) * GamePlayDatas.betPrice,0).ToString("#,##0") );
-			jackpot_amount_4.text = string.Format("{0}",Math.Round(Double.Parse(DorteRia.Networks.c_xml.jackpotInfoObj_test[0]["fth"]) * GamePlayDatas.betPrice,0).ToString("#,##0") );
+			jackpot_amount_1.text = string.Format("{0}",Math.Round(Double.Parse(DorteRia.Networks.c_xml.jackpotInfoObj[0]["fst"]) * GamePlayDatas.betPrice,0).ToString("#,##0") );
+			jackpot_amount_2.text = string.Format("{0}",Math.Round(Double.Parse(DorteRia.Networks.c_xml.jackpotInfoObj[0]["snd"]) * GamePlayDatas.betPrice,0).ToString("#,##0") );
+			jackpot_amount_3.text = string.Format("{0}",Math.Round(Double.Parse(DorteRia.Networks.c_xml.jackpotInfoObj[0]["trd"]) * GamePlayDatas.betPrice,0).ToString("#,##0") );
+			jackpot_amount_4.text = string.Format("{0}",Math.Round(Double.Parse(DorteRia.Networks.c_xml.jackpotInfoObj[0]["fth"]) * GamePlayDatas.betPrice,0).ToString("#,##0") );
 		}
 
 		if(GamePlayDatas.machineID == 1)

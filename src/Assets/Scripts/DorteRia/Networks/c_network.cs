@@ -96,7 +96,7 @@ namespace DorteRia.Networks
 			if (rows.TryGetValue("SLOTINFO", out list)) c_xml.slotinfoObj = list;
 			if (rows.TryGetValue("USERLEVELINFO", out list)) c_xml.userlevelinfoObj = list;
 			if (rows.TryGetValue("GAMEINFO", out list)) c_xml.gameInfoObj = list;
-			if (rows.TryGetValue("JACKPOTINFO", out list)) c_xml.jackpotInfoObj_test = list;
+			if (rows.TryGetValue("JACKPOTINFO", out list)) c_xml.jackpotInfoObj = list;
 			if (rows.TryGetValue("INGAMEINFO", out list)) c_xml.ingameInfoObj = list.Count > 0 ? list[0] : new Dictionary<string, string>();
 			if (rows.TryGetValue("INVITE", out list)) c_xml.inviteObj = list;
 			if (rows.TryGetValue("MESSAGE", out list))

@@ -10,7 +10,7 @@ namespace DorteRia.Networks
 		public static List<Dictionary<string, string>> gameInfoObj = new List<Dictionary<string, string>>();        // GAMEINFO, one per slot machine
 		public static List<Dictionary<string, string>> slotinfoObj = new List<Dictionary<string, string>>();        // SLOTINFO, one per machine level
 		public static List<Dictionary<string, string>> userlevelinfoObj = new List<Dictionary<string, string>>();   // USERLEVELINFO, one per player level
-		public static List<Dictionary<string, string>> jackpotInfoObj_test = new List<Dictionary<string, string>>(); // JACKPOTINFO
+		public static List<Dictionary<string, string>> jackpotInfoObj = new List<Dictionary<string, string>>();     // JACKPOTINFO
 		public static Dictionary<string, string> ingameInfoObj = new Dictionary<string, string>();                   // INGAMEINFO
 		public static List<Dictionary<string, string>> inviteObj = new List<Dictionary<string, string>>();          // INVITE
 		public static List<Dictionary<string, string>> MCObj = new List<Dictionary<string, string>>();              // MESSAGE
