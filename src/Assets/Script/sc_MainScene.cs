@@ -42,7 +42,7 @@ public class sc_MainScene : MonoBehaviour {
             mParam.Add("unique_id", c_gv.sUnique_id);
             mParam.Add("zip", "1");
             mParam.Add("device", "android");
-            mParam.Add("userversion", "103");
+            mParam.Add("userversion", GamePlayDatas.version.ToString());
 
             if (EncryptedPlayerPrefs.GetInt("isPlayedGuest") == 0)
             {
@@ -151,7 +151,7 @@ public class sc_MainScene : MonoBehaviour {
         mParam.Add("unique_id", c_gv.sUnique_id);
         mParam.Add("zip", "1");
         mParam.Add("device", "android");
-        mParam.Add("userversion", "103");
+        mParam.Add("userversion", GamePlayDatas.version.ToString());
 
         c_network.setPost(c_url.GAME_INFO_NF, mParam, 1, true);
     }

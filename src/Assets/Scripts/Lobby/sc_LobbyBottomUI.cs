@@ -121,7 +121,7 @@ public class sc_LobbyBottomUI : MonoBehaviour {
             mParam.Add("unique_id", c_gv.sUnique_id);
             mParam.Add("zip", "1");
             mParam.Add("device", "android");
-            mParam.Add("userversion", "103");
+            mParam.Add("userversion", GamePlayDatas.version.ToString());
 
             if (EncryptedPlayerPrefs.GetInt("isPlayedGuest") == 0)
             {
@@ -262,7 +262,7 @@ public class sc_LobbyBottomUI : MonoBehaviour {
 
         mParam.Add("zip", "0");
         mParam.Add("device", "android");
-        mParam.Add("userversion", "103");
+        mParam.Add("userversion", GamePlayDatas.version.ToString());
 
         if ( c_gv.bLogin )
             c_network.setPost(c_url.COLLECT_BONUS, mParam, 4, false);

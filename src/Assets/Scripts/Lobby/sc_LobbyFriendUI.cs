@@ -435,7 +435,7 @@ public class sc_LobbyFriendUI : MonoBehaviour
             }
             mParam.Add("zip", "0");
             mParam.Add("device", "android");
-            mParam.Add("userversion", "103");
+            mParam.Add("userversion", GamePlayDatas.version.ToString());
 
             c_network.setPost(c_url.COLLECT_FRIEND_BONUS, mParam, 5, false);
         }

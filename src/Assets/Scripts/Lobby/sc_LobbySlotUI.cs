@@ -26,7 +26,7 @@ public class sc_LobbySlotUI : MonoBehaviour
         mParam.Add("mid", slotNum.ToString());
         mParam.Add("zip", "0");
         mParam.Add("device", "android");
-        mParam.Add("userversion", "103");
+        mParam.Add("userversion", GamePlayDatas.version.ToString());
 
         if ( c_gv.bLogin )
             c_network.setPost(c_url.INGAME_INFO, mParam, 25, false);

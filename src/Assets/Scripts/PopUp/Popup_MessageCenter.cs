@@ -163,7 +163,7 @@ public class Popup_MessageCenter : MonoBehaviour
 
 						dicMailOpen.Add("zip", 					"0");
 						dicMailOpen.Add("device", 				"android");
-						dicMailOpen.Add("userversion", 			103.ToString());
+						dicMailOpen.Add("userversion", 			GamePlayDatas.version.ToString());
 						c_network.setPost(c_url.MESSAGE, dicMailOpen, 18, false);
 				}
 		}
@@ -194,7 +194,7 @@ public class Popup_MessageCenter : MonoBehaviour
 
 				dicMailOpen.Add("zip", 					"0");
 				dicMailOpen.Add("device", 				"android");
-				dicMailOpen.Add("userversion", 			103.ToString());
+				dicMailOpen.Add("userversion", 			GamePlayDatas.version.ToString());
 				c_network.setPost(c_url.MESSAGE, dicMailOpen, 18, false);
 		}
 
