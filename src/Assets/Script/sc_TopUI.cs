@@ -81,8 +81,8 @@ public class sc_TopUI : MonoBehaviour {
 	
 	private float setGaugeWidht(float num, float max, float min){
 		
-		float q = (float)num-min;
-		float w = (float)q / ((float)max - (float)min);
+		float q = num-min;
+		float w = q / (max - min);
 		
 		if(w > 1 )	w = 1;
 		return w;

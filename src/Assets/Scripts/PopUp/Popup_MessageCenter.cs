@@ -62,8 +62,8 @@ public class Popup_MessageCenter : MonoBehaviour
 				tk2dUILayout LayOut	= c_util.LoadPrefab ("frame_message").GetComponent<tk2dUILayout>();
 				float		fTotleHeight;	
 				fTotleHeight		= 0;
-				float		fUnitHeight	= ((tk2dUILayout)LayOut).GetMaxBounds().y - ((tk2dUILayout)LayOut).GetMinBounds().y;
-				Destroy(((Component) LayOut).gameObject);
+				float		fUnitHeight	= LayOut.GetMaxBounds().y - LayOut.GetMinBounds().y;
+				Destroy(LayOut.gameObject);
 
 				if(c_xml.MCObj != null)
 				{
@@ -73,9 +73,9 @@ public class Popup_MessageCenter : MonoBehaviour
 								for(int i=0; i<c_xml.MCObj.Count; i++)
 								{
 										MessageListObj.Add(c_util.LoadPrefab ("frame_message"));
-										((Component) MessageListObj[i].GetComponent<tk2dUILayout>()).transform.parent = gScrollableArea_Horizontal.GetComponent<tk2dUIScrollableArea>().contentContainer.transform;
-										((Component) MessageListObj[i].GetComponent<tk2dUILayout>()).transform.localPosition = SetPosition(i);
-										((Object) MessageListObj[i]).name = i.ToString();
+										MessageListObj[i].GetComponent<tk2dUILayout>().transform.parent = gScrollableArea_Horizontal.GetComponent<tk2dUIScrollableArea>().contentContainer.transform;
+										MessageListObj[i].GetComponent<tk2dUILayout>().transform.localPosition = SetPosition(i);
+										MessageListObj[i].name = i.ToString();
 											
 										setMessageCenter(MessageListObj[i], i);
 
@@ -131,7 +131,7 @@ public class Popup_MessageCenter : MonoBehaviour
 
 				go.GetComponent<MessageList_Obj>().friends_name.text= c_xml.MCObj[idx]["fb_name"] + " sent : 100 Free Chips for you.";
 				string sPictureUrl = "https://graph.facebook.com/" + c_xml.MCObj[idx]["sendUid"] + "/picture";
-				StartCoroutine(c_util.SetImgUrl(sPictureUrl,  ((Component)go.GetComponent<MessageList_Obj>().friends_photo).gameObject, 22, 1.3f, Vector3.zero, "Popup"));
+				StartCoroutine(c_util.SetImgUrl(sPictureUrl,  go.GetComponent<MessageList_Obj>().friends_photo.gameObject, 22, 1.3f, Vector3.zero, "Popup"));
 
 				
 		}
