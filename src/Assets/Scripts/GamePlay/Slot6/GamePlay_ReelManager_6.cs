@@ -50,9 +50,9 @@ public class GamePlay_ReelManager_6 : MonoBehaviour
             {
                 poolName = gameObject.GetComponent<PathologicalGames.SpawnPool>()._perPrefabPoolOptions[0].prefab.name;
 
-                GameObject parent = PathologicalGames.PoolManager.Pools[gameObject.name].Spawn(poolName).gameObject;
-                SymbolPos[Reel_Symbol_Count - 1] = parent;
-                SetSymbolPos(parent, 0, Reel_Symbol_Count - 1);
+                GameObject symbol = PathologicalGames.PoolManager.Pools[gameObject.name].Spawn(poolName).gameObject;
+                SymbolPos[Reel_Symbol_Count - 1] = symbol;
+                SetSymbolPos(symbol, 0, Reel_Symbol_Count - 1);
 
                 if (GamePlayDatas.machineID == 1)
                 {
@@ -103,17 +103,17 @@ public class GamePlay_ReelManager_6 : MonoBehaviour
 
                 if (Reel_Symbol_Count == 2)
                 {
-                    gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1] = parent;
+                    gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1] = symbol;
                 }
                 else if (Reel_Symbol_Count == 3)
                 {
-                    gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1 + 5] = parent;
+                    gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1 + 5] = symbol;
                 }
                 else if (Reel_Symbol_Count == 4)
                 {
-                    gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1 + 10] = parent;
+                    gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1 + 10] = symbol;
                 }
-                parent.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(rand.ToString());
+                symbol.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(rand.ToString());
                 Reel_Symbol_Count--;
             }
             isFirstInit = false;
@@ -213,9 +213,9 @@ public class GamePlay_ReelManager_6 : MonoBehaviour
         {
             PathologicalGames.PoolManager.Pools[gameObject.name].Despawn(despawnObj);
 
-            GameObject parent = PathologicalGames.PoolManager.Pools[gameObject.name].Spawn(poolName).gameObject;
-            SetSymbolPos(parent, 0, 3 * 2);
-            parent.GetComponent<GamePlay_Symbol_6>().SymbolMove(3);
+            GameObject symbol = PathologicalGames.PoolManager.Pools[gameObject.name].Spawn(poolName).gameObject;
+            SetSymbolPos(symbol, 0, 3 * 2);
+            symbol.GetComponent<GamePlay_Symbol_6>().SymbolMove(3);
             
 
             if (GamePlayDatas.machineID == 1)
@@ -223,8 +223,8 @@ public class GamePlay_ReelManager_6 : MonoBehaviour
                 rand = Random.Range(1, 15);
                 if (rand == 4)
                 {
-                    parent.GetComponent<tk2dSprite>().scale = new Vector3(1.34f, 1.34f, 1.34f);
-                    parent.GetComponent<tk2dSprite>().SortingOrder = 2;
+                    symbol.GetComponent<tk2dSprite>().scale = new Vector3(1.34f, 1.34f, 1.34f);
+                    symbol.GetComponent<tk2dSprite>().SortingOrder = 2;
                 }
             }
             else if (GamePlayDatas.machineID == 2)
@@ -268,7 +268,7 @@ public class GamePlay_ReelManager_6 : MonoBehaviour
                     }
                 }
             }
-            parent.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(rand.ToString());
+            symbol.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(rand.ToString());
         }
         else
         {
@@ -280,10 +280,10 @@ public class GamePlay_ReelManager_6 : MonoBehaviour
             }
             PathologicalGames.PoolManager.Pools[gameObject.name].Despawn(despawnObj);
 
-            GameObject parent = PathologicalGames.PoolManager.Pools[gameObject.name].Spawn(poolName).gameObject;
-            parent.GetComponent<GamePlay_Symbol_6>().isProtocolResponse = true;
-            SetSymbolPos(parent, 0, 3 * 2);
-            parent.GetComponent<GamePlay_Symbol_6>().SymbolMove(StopCount);
+            GameObject symbol = PathologicalGames.PoolManager.Pools[gameObject.name].Spawn(poolName).gameObject;
+            symbol.GetComponent<GamePlay_Symbol_6>().isProtocolResponse = true;
+            SetSymbolPos(symbol, 0, 3 * 2);
+            symbol.GetComponent<GamePlay_Symbol_6>().SymbolMove(StopCount);
 
             if (GamePlayDatas.machineID == 1)
             {
@@ -337,15 +337,15 @@ public class GamePlay_ReelManager_6 : MonoBehaviour
 
             if (Symbol_Index == 2)
             {
-                gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1] = parent;
-                parent.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(mReel.sid_0);
-                parent.GetComponent<GamePlay_Symbol_6>().isInReel = true;
+                gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1] = symbol;
+                symbol.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(mReel.sid_0);
+                symbol.GetComponent<GamePlay_Symbol_6>().isInReel = true;
             }
             else if (Symbol_Index == 3)
             {
-                gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1 + 5] = parent;
-                parent.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(mReel.sid_1);
-                parent.GetComponent<GamePlay_Symbol_6>().isInReel = true;
+                gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1 + 5] = symbol;
+                symbol.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(mReel.sid_1);
+                symbol.GetComponent<GamePlay_Symbol_6>().isInReel = true;
 
 
                 if (mReel.sid_0 == "77"
@@ -368,17 +368,17 @@ public class GamePlay_ReelManager_6 : MonoBehaviour
             }
             else if (Symbol_Index == 4)
             {
-                parent.GetComponent<GamePlay_Symbol_6>().isInReel = true;
-                gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1 + 10] = parent;
-                parent.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(mReel.sid_2);
+                symbol.GetComponent<GamePlay_Symbol_6>().isInReel = true;
+                gamePlay_SlotManager.Symbol_Idx[int.Parse(gameObject.name.Substring(5, 1)) - 1 + 10] = symbol;
+                symbol.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(mReel.sid_2);
                 
 
 
             }
             else
             {
-                parent.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(rand.ToString());
-                parent.GetComponent<GamePlay_Symbol_6>().isInReel = false;
+                symbol.GetComponent<GamePlay_Symbol_6>().SetSpriteSymbol(rand.ToString());
+                symbol.GetComponent<GamePlay_Symbol_6>().isInReel = false;
             }
             StopCount--;
             Symbol_Index--;
