@@ -1,7 +1,6 @@
 using UnityEngine;
 using DorteRia.Networks;
 using DorteRia.Global;
-using TileData.Util;
 
 public class GamePlay_UIManager_2 : MonoBehaviour
 {
