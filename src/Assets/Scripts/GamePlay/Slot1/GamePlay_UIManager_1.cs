@@ -62,7 +62,7 @@ public class GamePlay_UIManager_1 : MonoBehaviour
 		this.xmlData = streamReader.ReadToEnd();
 		streamReader.Close();
 		XmlSerializer xmlSerializer = new XmlSerializer(typeof(SLOTLEVELINFO_xml));
-		SLOTLEVELINFO_xml sLOTLEVELINFO_xml = (SLOTLEVELINFO_xml)xmlSerializer.Deserialize(new StringReader(this.xmlData));
+		xmlSerializer.Deserialize(new StringReader(this.xmlData));
 	}
 	
 	public void MoveToLobby()

@@ -127,7 +127,6 @@ public class GamePlay_SlotManager_2 : MonoBehaviour
 			{
 				string defPath = null;
 				GameObject tempvo = null;
-				int vo_Scatter_rnd = 0;
 				
 				gamePlay_ReelManager_2 = Symbol_Idx [int.Parse (NStr1 [i])].transform.parent.GetComponent<GamePlay_ReelManager_2> ();
 				
@@ -161,7 +160,6 @@ public class GamePlay_SlotManager_2 : MonoBehaviour
 				{
 					string defPath = null;
 					GameObject tempvo = null;
-					int vo_Scatter_rnd = 0;
 					
 					gamePlay_ReelManager_2 = Symbol_Idx [int.Parse (NStr [i])].transform.parent.GetComponent<GamePlay_ReelManager_2> ();
 					
