@@ -52,7 +52,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		_winAmount = gamePlay_SlotManager_1.winPrice;
 		_betAmount = gamePlay_SlotManager_1.betPrice;
 		betGold = _betAmount;
-		amount = (Double)_winAmount;
+		amount = _winAmount;
 		
 		if(_winAmount / _betAmount > 80)
 		{
@@ -140,7 +140,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		total_amount.transform.localPosition = new Vector3(0,-50,-2);
 		WinBlack_BG.SetActive(true);
 		BigWin_Set.SetActive(false);
-		current_value = Convert.ToDouble(0);
+		current_value = 0;
 		
 		if(gamePlay_SlotManager_1.isUserLevelUp)
 			popup_UserLevelUp.UserLevelUp_Appear();
@@ -194,7 +194,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		Bigwin_Particle.SetActive(false);
 		
 		BigWin_Set.SetActive(false);
-		current_value = Convert.ToDouble(0);
+		current_value = 0;
 		
 		if(gamePlay_SlotManager_1.isUserLevelUp)
 			popup_UserLevelUp.UserLevelUp_Appear();
@@ -268,7 +268,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		Superwin_Particle.SetActive(false);
 		
 		BigWin_Set.SetActive(false);
-		current_value = Convert.ToDouble(0);
+		current_value = 0;
 		
 		if(gamePlay_SlotManager_1.isUserLevelUp)
 			popup_UserLevelUp.UserLevelUp_Appear();
@@ -356,7 +356,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		Megawin_Particle.SetActive(false);
 		
 		BigWin_Set.SetActive(false);
-		current_value = Convert.ToDouble(0);
+		current_value = 0;
 		
 		if(gamePlay_SlotManager_1.isUserLevelUp)
 			popup_UserLevelUp.UserLevelUp_Appear();
@@ -460,7 +460,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		Ultrawin_Particle.SetActive(false);
 		
 		BigWin_Set.SetActive(false);
-		current_value = Convert.ToDouble(0);
+		current_value = 0;
 		
 		if(gamePlay_SlotManager_1.isUserLevelUp)
 			popup_UserLevelUp.UserLevelUp_Appear();
@@ -578,7 +578,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		Crazywin_Particle.SetActive(false);
 		
 		BigWin_Set.SetActive(false);
-		current_value = Convert.ToDouble(0);
+		current_value = 0;
 		
 		if(gamePlay_SlotManager_1.isUserLevelUp)
 			popup_UserLevelUp.UserLevelUp_Appear();
@@ -617,7 +617,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 		total_amount.transform.localScale = new Vector3(0,0,0);
 		isplayingText = false;
 		BigWin_Set.SetActive(false);
-		current_value = Convert.ToDouble(0);
+		current_value = 0;
 		
 		if(gamePlay_SlotManager_1.isUserLevelUp)
 			popup_UserLevelUp.UserLevelUp_Appear();
@@ -875,7 +875,7 @@ public class GamePlay_EffectManager_1 : MonoBehaviour {
 			total_amount.transform.localPosition = new Vector3(0,-50,-2);
 			WinBlack_BG.SetActive(true);
 			BigWin_Set.SetActive(false);
-			current_value = Convert.ToDouble(0);
+			current_value = 0;
 		}
 	}
 	
