@@ -55,16 +55,16 @@ public class GamePlay_EffectManager_3 : MonoBehaviour
 
 		isplayingText = true;
 
-		long current_value = 0;
+		long betPrice = 0;
 		long amount = 0;
 
 		amount = gamePlay_SlotManager_3.winPrice;
-		current_value = gamePlay_SlotManager_3.betPrice;
+		betPrice = gamePlay_SlotManager_3.betPrice;
 
-		betGold = current_value;
+		betGold = betPrice;
 		this.amount = amount;
 
-		if(amount / current_value > 80) {
+		if(amount / betPrice > 80) {
 			winEffect_Mode = 5;
 			Bigwin.transform.localScale = new Vector3 (0, 0, 0);
 			Superwin.transform.localScale = new Vector3 (0, 0, 0);
@@ -73,7 +73,7 @@ public class GamePlay_EffectManager_3 : MonoBehaviour
 			Crazywin.transform.localScale = new Vector3 (0, 0, 0);
 			StartCoroutine(CrazyWinEffect());
 		}
-		else if(amount / current_value > 60) {
+		else if(amount / betPrice > 60) {
 			winEffect_Mode = 4;
 			Bigwin.transform.localScale = new Vector3 (0, 0, 0);
 			Superwin.transform.localScale = new Vector3 (0, 0, 0);
@@ -81,20 +81,20 @@ public class GamePlay_EffectManager_3 : MonoBehaviour
 			Ultrawin.transform.localScale = new Vector3 (0, 0, 0);
 			StartCoroutine(UltraWinEffect());
 		}
-		else if(amount / current_value > 40) {
+		else if(amount / betPrice > 40) {
 			winEffect_Mode = 3;
 			Bigwin.transform.localScale = new Vector3 (0, 0, 0);
 			Superwin.transform.localScale = new Vector3 (0, 0, 0);
 			Megawin.transform.localScale = new Vector3 (0, 0, 0);
 			StartCoroutine(MegaWinEffect());
 		}
-		else if(amount / current_value > 20) {
+		else if(amount / betPrice > 20) {
 			winEffect_Mode = 2;
 			Bigwin.transform.localScale = new Vector3 (0, 0, 0);
 			Superwin.transform.localScale = new Vector3 (0, 0, 0);
 			StartCoroutine(SuperWinEffect());
 		}
-		else if(amount / current_value > 10) {
+		else if(amount / betPrice > 10) {
 			winEffect_Mode = 1;
 			Bigwin.transform.localScale = new Vector3 (0, 0, 0);
 			StartCoroutine(BigWinEffect());
