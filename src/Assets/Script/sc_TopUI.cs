@@ -103,7 +103,7 @@ public class sc_TopUI : MonoBehaviour {
 				if(isFirstSpin){
 					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["fst"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}else{
-					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fst) * (double)GamePlayDatas.betPrice, 0).ToString("#,##0"));
+					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fst) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}
 			}else if(i == 1){
 				_1st.color = new Color(0.61f, 0.53f, 0.48f);
@@ -114,7 +114,7 @@ public class sc_TopUI : MonoBehaviour {
 				if(isFirstSpin){
 					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["snd"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}else{
-					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.snd) * (double)GamePlayDatas.betPrice, 0).ToString("#,##0"));
+					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.snd) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}
 			}else if(i == 2){
 				_1st.color = new Color(0.61f, 0.53f, 0.48f);
@@ -125,7 +125,7 @@ public class sc_TopUI : MonoBehaviour {
 				if(isFirstSpin){
 					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["trd"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}else{
-					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.trd) * (double)GamePlayDatas.betPrice, 0).ToString("#,##0"));
+					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.trd) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}
 			}else if(i == 3){
 				_1st.color = new Color(0.61f, 0.53f, 0.48f);
@@ -136,7 +136,7 @@ public class sc_TopUI : MonoBehaviour {
 				if(isFirstSpin){
 					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["fth"]) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}else{
-					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fth) * (double)GamePlayDatas.betPrice, 0).ToString("#,##0"));
+					JackPot_amount.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fth) * GamePlayDatas.betPrice, 0).ToString("#,##0"));
 				}
 			}
 			
@@ -155,7 +155,7 @@ public class sc_TopUI : MonoBehaviour {
 		if(isFirstSpin){
 			JackPot_amount_2.text = string.Format("{0}",System.Math.Round(double.Parse(c_xml.jackpotInfoObj[0]["fst"]) * bet, 0).ToString("#,##0"));
 		}else{
-			JackPot_amount_2.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fst) * (double)bet, 0).ToString("#,##0"));
+			JackPot_amount_2.text = string.Format("{0}",System.Math.Round(double.Parse(GamePlayDatas.xml_ReelSpin.JACKPOTINFO.JACKPOT.fst) * bet, 0).ToString("#,##0"));
 		}
 	}
 	
